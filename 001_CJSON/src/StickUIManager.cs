@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class StickUIManager : MonoBehaviour {
+
+ 
+    public string _screenToLoad;
+
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class TempScreen : GUIItemsManager
+{
+	
+	void Start()
+	{
+		Init();
+	}
+	
+	public override void OnSelectedEvent(GUIItem item)
+	{
+		// single touch only
+		if (meState == eGUI_ITEMS_MANAGER_STATE.Settled)
+		{
+			
+		}
+	}
+}
