@@ -6,6 +6,7 @@ public class TempScreen : GUIItemsManager
 	void Start()
 	{
 		Init();
+		Application.LoadLevel(PlayerPrefs.GetInt("LevelToLoad"));
 	}
 	
 	public override void OnSelectedEvent(GUIItem item)

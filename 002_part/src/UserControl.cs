@@ -14,7 +14,7 @@ public class UserControl : MonoBehaviour {
 	public GameObject testBall;
 	private Transform startPoint;
 	private Transform endPoint;
-	public gameplay control;
+	public GamePlayArcade control;
 	public bool activateTopCamera;
 	private Ray ray;
 	private Vector3 storedhitPosition;
