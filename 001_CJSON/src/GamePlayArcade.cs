@@ -205,7 +205,7 @@ public class GamePlayArcade : MonoBehaviour
         // Uses the stick's current facing to place it 0.6 units behind the ball, the same offset
         // used after each shot.
         stick.transform.position = whiteball.transform.position - 0.6f * stick.transform.forward;
-        GameObject.Find("/Stick_pivotcenter/User_stick").GetComponent<UserControl2>().enabled = true;
+        GameObject.Find("/Stick_pivotcenter/User_stick").GetComponent<UserControl>().enabled = true;
         stick.active = true;
     }
 
