@@ -82,7 +82,8 @@ public class LevelManager : MonoBehaviour {
             _textTimeLeft.text = "Time Left:"+((int)_timeLeft).ToString();
             if (_timeLeft<=0)
             {
-                _arcadeGameHandler._currectState = ArcadeGameHandler._gameStates.GAMEOVER;
+                _arcadeGameHandler._userControl.enabled = false;
+                _arcadeGameHandler.OnGameOver();
             }
         }
 	}

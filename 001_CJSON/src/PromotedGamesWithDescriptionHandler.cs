@@ -159,7 +159,7 @@ public class PromotedGamesWithDescriptionHandler : PromotedGamesScroller
 		{
 			// The one-pixel offset lets the move snap to its target instead of waiting for an
 			// exact float match.
-			if(mPanel.position.y <= mPanelTargetPos.y +offset )
+			if(mPanel.position.y >= mPanelTargetPos.y -offset )
 			{
 				mPanel.position = mPanelTargetPos;
 				PanelAnimationType = ePanalAnimationType.In;
@@ -171,7 +171,7 @@ public class PromotedGamesWithDescriptionHandler : PromotedGamesScroller
 		}
 		else
 		{
-			if(mPanel.position.y >= mPanelTargetPos.y -offset )
+			if(mPanel.position.y <= mPanelTargetPos.y +offset )
 			{
 				mPanel.position = mPanelTargetPos;
 				PanelAnimationType = ePanalAnimationType.In;
@@ -187,7 +187,7 @@ public class PromotedGamesWithDescriptionHandler : PromotedGamesScroller
 
 		if(PanelPlacementType == ePlacementType.Up)
 		{
-			if(mPanel.position.y >= mPanelInitPos.y -offset )
+			if(mPanel.position.y <= mPanelInitPos.y +offset )
 			{
 				mPanel.position = mPanelInitPos;
 				PanelAnimationType = ePanalAnimationType.None;
@@ -196,7 +196,7 @@ public class PromotedGamesWithDescriptionHandler : PromotedGamesScroller
 		}
 		else
 		{
-			if(mPanel.position.y <= mPanelInitPos.y +offset )
+			if(mPanel.position.y >= mPanelInitPos.y -offset )
 			{
 				mPanel.position = mPanelInitPos;
 				PanelAnimationType = ePanalAnimationType.None;

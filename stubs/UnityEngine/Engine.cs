@@ -201,8 +201,9 @@ namespace UnityEngine
         // hierarchy are pointed at the copy.
         static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
-            for (Type t = from.GetType(); t != null && t != typeof(Component) && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            for (Type t = from.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
             {
+                if (t == typeof(MonoBehaviour)) continue;
                 bool engineType = t.Assembly == typeof(Engine).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -263,6 +264,9 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (Transform child in go.transform.mChildren.ToArray()) DestroyNow(child.gameObject);
+                // The object goes inactive first: its scripts' OnDisable still sees all their sibling components.
+                foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+                    if (script.mOnEnableCalled) { script.mOnEnableCalled = false; Call(script, "OnDisable", new object[0]); }
                 foreach (Component c in go.mComponents.ToArray()) if (!(c is Transform)) DestroyNow(c);
                 if (go.transform.mParent != null) go.transform.mParent.mChildren.Remove(go.transform);
                 go.transform.mDestroyed = true;

@@ -34,7 +34,7 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return o != null; }
 
-        public override bool Equals(object other) { return other is Object o ? this == o : other == null && mDestroyed; }
+        public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && mDestroyed); }
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
