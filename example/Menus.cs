@@ -98,8 +98,6 @@ public static class Menus
         slider._sliderTab.pixelInset = new Rect(-10, -20, 20, 40);
         slider._tabMinimumPosition = 0.5f - 300f / 1024;
         slider._tabMaximumPosition = 0.5f + 300f / 1024;
-        slider._minimumValue = 0;
-        slider._maximumValue = 1;
         slider._key = "Sensitivity";
         return screen.gameObject;
     }

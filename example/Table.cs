@@ -80,7 +80,7 @@ public class Table
         cue._arrowColorManager = control.AddComponent<ArrowColorManager>();
         cue._arrowColorManager._arrowColors = new Color[15];
         for (int i = 0; i < 15; i++) cue._arrowColorManager._arrowColors[i] = Color.Lerp(Color.yellow, Color.red, i / 14f);
-        table.gamePlay.userControl = cue as UserControl2;
+        table.gamePlay.userControl = cue;
         table.cue = cue;
         return table;
     }

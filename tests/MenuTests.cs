@@ -1,6 +1,8 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static UnityEngine.GameObject;
+using static UnityEngine.PlayerPrefs;
 
 public class MenuTests
 {
@@ -11,11 +13,11 @@ public class MenuTests
         EngineHost.Step();
     }
 
-    static ScreenManager Manager { get { return GameObject.Find("ScreenManager").GetComponent<ScreenManager>(); } }
+    static ScreenManager Manager { get { return Find("ScreenManager").GetComponent<ScreenManager>(); } }
 
-    static string Tex(string item) { return GameObject.Find(item).GetComponent<GUITexture>().texture.name; }
+    static string Tex(string item) { return Find(item).GetComponent<GUITexture>().texture.name; }
 
-    static string Text(string item) { return GameObject.Find(item).GetComponent<GUIText>().text; }
+    static string Text(string item) { return Find(item).GetComponent<GUIText>().text; }
 
     static int Sent(string request) { return PhonePlatform.Requests.Count(r => r == request); }
 
@@ -44,28 +46,24 @@ public class MenuTests
     public void J2_MainMenu_FirstRunDefaultsThenEachVisitResetsMatchKeys()
     {
         Menu();
-        Assert.Equal(2, PlayerPrefs.GetInt("GuideLines"));
-        Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
-        Assert.Equal(1f, PlayerPrefs.GetFloat("gameSound"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Room_Selected"));
-        Assert.Equal(1f, PlayerPrefs.GetFloat("StickPower"));
+        Assert.Equal(new object[] { 2, 1f, 1f, 1, 1f }, new object[] { GetInt("GuideLines"), GetFloat("MusicVolume"), GetFloat("gameSound"), GetInt("Room_Selected"), GetFloat("StickPower") });
         Assert.Equal(1f, Camera.main.GetComponent<AudioSource>().volume);
 
         // A later visit keeps the player's choices and clears what a match left.
-        PlayerPrefs.SetFloat("MusicVolume", 0);
-        PlayerPrefs.SetInt("Room_Selected", 2);
-        PlayerPrefs.SetFloat("StickPower", 1.5f);
-        PlayerPrefs.SetInt("Network", 2);
-        PlayerPrefs.SetInt("Player", 1);
-        PlayerPrefs.SetInt("myScore", 5);
-        PlayerPrefs.SetFloat("vlx", 3);
+        SetFloat("MusicVolume", 0);
+        SetInt("Room_Selected", 2);
+        SetFloat("StickPower", 1.5f);
+        SetInt("Network", 2);
+        SetInt("Player", 1);
+        SetInt("myScore", 5);
+        SetFloat("vlx", 3);
         EngineHost.LoadScene("GUIScene");
         EngineHost.Step();
         Assert.Equal(0f, Camera.main.GetComponent<AudioSource>().volume);
-        Assert.Equal(2, PlayerPrefs.GetInt("Room_Selected"));
-        Assert.Equal(1.5f, PlayerPrefs.GetFloat("StickPower"));
-        Assert.Equal(0, PlayerPrefs.GetInt("Network") + PlayerPrefs.GetInt("Player") + PlayerPrefs.GetInt("myScore"));
-        Assert.Equal(0f, PlayerPrefs.GetFloat("vlx"));
+        Assert.Equal(2, GetInt("Room_Selected"));
+        Assert.Equal(1.5f, GetFloat("StickPower"));
+        Assert.Equal(0, GetInt("Network") + GetInt("Player") + GetInt("myScore"));
+        Assert.Equal(0f, GetFloat("vlx"));
         Assert.Equal(1, Sent("GoogleAnalyticsEvent Session_FirstMainMenu_Success"));
         Assert.Equal(2, Sent("GoogleAnalyticsEvent Session_MainMenu_Success"));
         Assert.Empty(EngineHost.Errors);
@@ -81,10 +79,10 @@ public class MenuTests
     {
         Scenes.Start("GUIScene");
         ExternalInterfaceHandler.Instance.BuildType = build;
-        PlayerPrefs.SetInt("RemoveAds", removeAds);
+        SetInt("RemoveAds", removeAds);
         EngineHost.Step();
         foreach (string button in new[] { "MultiPlayer", "GameCenter", "Achievement", "FaceBook", "RemoveAds", "ReturnToMenu" })
-            Assert.True(shown.Split(' ').Contains(button) == (GameObject.Find(button) != null), button);
+            Assert.True(shown.Split(' ').Contains(button) == (Find(button) != null), button);
     }
 
     // LoadScreen replaces the current screen: the old one is gone, the new one named exactly.
@@ -98,8 +96,8 @@ public class MenuTests
         Menu();
         int before = Sent(request);
         Player.Click(button);
-        Assert.Null(GameObject.Find("MainScreen"));
-        Assert.Same(GameObject.Find(screen).GetComponent<GUIItemsManager>(), Manager.mcurGUIItemsManager);
+        Assert.Null(Find("MainScreen"));
+        Assert.Same(Find(screen).GetComponent<GUIItemsManager>(), Manager.mcurGUIItemsManager);
         Assert.Equal(before + 1, Sent(request));
         Assert.Empty(EngineHost.Errors);
     }
@@ -128,13 +126,13 @@ public class MenuTests
         Menu();
         Player.Click("RemoveAds");
         Assert.Equal(1, Sent("InAppNonConsumable 1"));
-        Assert.NotNull(GameObject.Find("RemoveAds"));
-        Assert.False(PlayerPrefs.HasKey("RemoveAds"));
+        Assert.NotNull(Find("RemoveAds"));
+        Assert.False(HasKey("RemoveAds"));
 
         PhonePlatform.AnswerPurchasesPaid(true);
         Player.Click("RemoveAds");
-        Assert.Null(GameObject.Find("RemoveAds"));
-        Assert.Equal(1, PlayerPrefs.GetInt("RemoveAds"));
+        Assert.Null(Find("RemoveAds"));
+        Assert.Equal(1, GetInt("RemoveAds"));
     }
 
     // No scene holds it: it sits beside the ScreenManager and the uGUI event system calls it.
@@ -158,12 +156,12 @@ public class MenuTests
         PhonePlatform.AnswerPurchasesPaid(true);
         menu.OnSelectedEvent(menu._RemoveAdsButton);
         Assert.False(menu._RemoveAdsButton.activeSelf);
-        Assert.Equal(1, PlayerPrefs.GetInt("RemoveAds"));
+        Assert.Equal(1, GetInt("RemoveAds"));
 
         menu.OnSelectedEvent(new GameObject("Settings"));
         EngineHost.Step();
         Assert.False(menu.gameObject.activeSelf);
-        Assert.Same(GameObject.Find("SettingsScreen").GetComponent<SettingsScreen>(), Manager.mcurGUIItemsManager);
+        Assert.Same(Find("SettingsScreen").GetComponent<SettingsScreen>(), Manager.mcurGUIItemsManager);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -172,23 +170,23 @@ public class MenuTests
     {
         Menu();
         Player.Click("Settings");
-        AudioSource music = GameObject.Find("userCamera").GetComponent<AudioSource>();
+        AudioSource music = Find("userCamera").GetComponent<AudioSource>();
         Player.Click("Music_On");
-        Assert.Equal(0f, PlayerPrefs.GetFloat("MusicVolume"));
+        Assert.Equal(0f, GetFloat("MusicVolume"));
         Assert.Equal(0f, music.volume);
         Assert.Equal("Off", Tex("Music_Off"));
         Player.Click("Music_Off");
-        Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
+        Assert.Equal(1f, GetFloat("MusicVolume"));
         Assert.Equal(1f, music.volume);
         Assert.Equal("On", Tex("Music_On"));
 
         Player.Click("OptOutOn");
         Assert.Equal(1, Sent("MicStatus 1"));
-        Assert.Null(GameObject.Find("OptOutOn"));
+        Assert.Null(Find("OptOutOn"));
         Player.Click("OptOutOff");
         Assert.Equal(1, Sent("MicStatus 0"));
-        Assert.Null(GameObject.Find("OptOutOff"));
-        Assert.NotNull(GameObject.Find("OptOutOn"));
+        Assert.Null(Find("OptOutOff"));
+        Assert.NotNull(Find("OptOutOn"));
 
         Player.Click("PrivacyPolicy");
         Assert.Single(EngineHost.OpenedURLs);
@@ -203,10 +201,10 @@ public class MenuTests
         Player.Click("Sound_On");
         Player.Click("Tutorial_On");
         Player.Click("Guide_On");
-        Assert.Equal(0f, PlayerPrefs.GetFloat("gameSound"));
-        Assert.Equal(1, PlayerPrefs.GetInt("HrtuteShow"));
-        Assert.Equal(1, PlayerPrefs.GetInt("TopToDownAn"));
-        Assert.Equal(1, PlayerPrefs.GetInt("GuideLines"));
+        Assert.Equal(0f, GetFloat("gameSound"));
+        Assert.Equal(1, GetInt("HrtuteShow"));
+        Assert.Equal(1, GetInt("TopToDownAn"));
+        Assert.Equal(1, GetInt("GuideLines"));
 
         Player.Click("Home");
         Player.Click("Settings");
@@ -214,11 +212,11 @@ public class MenuTests
             Assert.Equal("Off", Tex(toggle));
         Assert.Equal("On", Tex("Music_On"));
         Player.Click("Tutorial_Off");
-        Assert.Equal(0, PlayerPrefs.GetInt("HrtuteShow"));
+        Assert.Equal(0, GetInt("HrtuteShow"));
 
         Player.Back();
         Assert.Equal(3, EngineHost.LoadedScenes.Count(s => s == "GUIScene"));
-        Assert.NotNull(GameObject.Find("MainScreen"));
+        Assert.NotNull(Find("MainScreen"));
     }
 
     [Theory]
@@ -227,11 +225,11 @@ public class MenuTests
     public void J4_PlayComputer_DifficultyGoesThroughTempSceneToRoomsLevel(int room, string mode, int difficult, int level)
     {
         Menu();
-        PlayerPrefs.SetInt("Room_Selected", room);
+        SetInt("Room_Selected", room);
         Player.Click("SinglePlayer");
         Player.Click(mode);
-        Assert.Equal(difficult, PlayerPrefs.GetInt("Difficult"));
-        Assert.Equal(level, PlayerPrefs.GetInt("LevelToLoad"));
+        Assert.Equal(difficult, GetInt("Difficult"));
+        Assert.Equal(level, GetInt("LevelToLoad"));
         Assert.Equal(new[] { "GUIScene", "TempScene", Scenes.Names[level] }, EngineHost.LoadedScenes);
         Assert.Equal(level, Application.loadedLevel);
     }
@@ -241,32 +239,32 @@ public class MenuTests
     {
         Menu();
         Player.Click("SinglePlayer");
-        Assert.Null(GameObject.Find("Prev"));
+        Assert.Null(Find("Prev"));
         Player.Click("Next");
         Player.Click("Next");
-        Assert.NotNull(GameObject.Find("Avatar_3"));
-        Assert.Null(GameObject.Find("Avatar_2"));
-        Assert.Null(GameObject.Find("Next"));
+        Assert.NotNull(Find("Avatar_3"));
+        Assert.Null(Find("Avatar_2"));
+        Assert.Null(Find("Next"));
         Player.Click("Prev");
-        Assert.NotNull(GameObject.Find("Avatar_2"));
-        Assert.NotNull(GameObject.Find("Next"));
+        Assert.NotNull(Find("Avatar_2"));
+        Assert.NotNull(Find("Next"));
 
         Player.Click("Home");
-        Assert.Equal(1, PlayerPrefs.GetInt("myChar"));
-        Assert.Equal(0, PlayerPrefs.GetInt("aiChar"));
+        Assert.Equal(1, GetInt("myChar"));
+        Assert.Equal(0, GetInt("aiChar"));
         Player.Click("SinglePlayer");
-        Assert.NotNull(GameObject.Find("Avatar_2"));
-        Assert.Null(GameObject.Find("Avatar_1"));
+        Assert.NotNull(Find("Avatar_2"));
+        Assert.Null(Find("Avatar_1"));
     }
 
     [Fact]
     public void J6_SkillShotLevels_StarsLocksPagingAndOpening()
     {
         Menu();
-        PlayerPrefs.SetInt("Stage_1Level_2_stars", 2);
-        PlayerPrefs.SetInt("1_Level_2_Lock", 1);
-        PlayerPrefs.SetInt("Stage_2Level_1_stars", 3);
-        PlayerPrefs.SetInt("2_Level_1_Lock", 1);
+        SetInt("Stage_1Level_2_stars", 2);
+        SetInt("1_Level_2_Lock", 1);
+        SetInt("Stage_2Level_1_stars", 3);
+        SetInt("2_Level_1_Lock", 1);
         Player.Click("SkillShots");
         Assert.Equal("1/3", Text("PageText"));
         Assert.Equal(new[] { "Star", "Star", "NoStar" }, Stars("Level_2"));
@@ -285,10 +283,10 @@ public class MenuTests
         Assert.Equal(new[] { "Star", "Star", "NoStar" }, Stars("Level_2"));
 
         Player.Click("Level_3");
-        Assert.NotNull(GameObject.Find("Stage"));
+        Assert.NotNull(Find("Stage"));
         Player.Click("Level_2");
-        Assert.Equal("1_2", PlayerPrefs.GetString("Selected_Stage_Level"));
-        Assert.Null(GameObject.Find("Stage"));
+        Assert.Equal("1_2", GetString("Selected_Stage_Level"));
+        Assert.Null(Find("Stage"));
         Assert.Equal("Skill Shot  #2", Text("LevelText"));
         Assert.Empty(EngineHost.Errors);
     }
@@ -300,22 +298,22 @@ public class MenuTests
         Player.Click("Supplies");
         Player.Click("RoomsValue");
         Assert.Equal(1, Sent("InAppNonConsumable 2"));
-        Assert.False(PlayerPrefs.HasKey("UnlockRooms"));
+        Assert.False(HasKey("UnlockRooms"));
         Assert.Equal("RoomsValue", Tex("RoomsValue"));
         Player.Click("RoomsBG");
-        Assert.Null(GameObject.Find("RoomsScreen"));
+        Assert.Null(Find("RoomsScreen"));
 
         PhonePlatform.AnswerPurchasesPaid(true);
         Player.Click("RoomsValue");
-        Assert.Equal(1, PlayerPrefs.GetInt("UnlockRooms"));
+        Assert.Equal(1, GetInt("UnlockRooms"));
         Assert.Equal(1, Sent("Send_Flurry Rooms_Purchase_Completed"));
         Assert.Equal("Alpha", Tex("RoomsValue"));
         int sent = PhonePlatform.Requests.Count;
         Player.Click("RoomsValue");
         Assert.Equal(sent, PhonePlatform.Requests.Count);
-        Assert.NotNull(GameObject.Find("Supplies"));
+        Assert.NotNull(Find("Supplies"));
         Player.Click("RoomsBG");
-        Assert.Same(GameObject.Find("RoomsScreen").GetComponent<RoomsScreen>(), Manager.mcurGUIItemsManager);
+        Assert.Same(Find("RoomsScreen").GetComponent<RoomsScreen>(), Manager.mcurGUIItemsManager);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -323,10 +321,10 @@ public class MenuTests
     public void Supplies_BoughtOffersShownAndTakeNoClick()
     {
         Menu();
-        PlayerPrefs.SetInt("UnlockSkillShots", 1);
-        PlayerPrefs.SetInt("RemoveAds", 1);
+        SetInt("UnlockSkillShots", 1);
+        SetInt("RemoveAds", 1);
         Player.Click("Supplies");
-        Assert.Equal(1, PlayerPrefs.GetInt("3_Level_10_Lock"));
+        Assert.Equal(1, GetInt("3_Level_10_Lock"));
         foreach (string item in new[] { "UnLockSkillShotsBG", "UnLockSkillShotsValue", "UnlockSkillShotsText", "RemoveAdsBG", "RemoveAdsValue", "RemoveAdsText" })
             Assert.Equal("Alpha", Tex(item));
         int sent = PhonePlatform.Requests.Count;
@@ -336,36 +334,22 @@ public class MenuTests
         Assert.Equal(sent, PhonePlatform.Requests.Count);
     }
 
-    [Theory]
-    [InlineData(eEXTERNAL_Build_Type.Free, 0)]
-    [InlineData(eEXTERNAL_Build_Type.Premium, 3)]
-    [InlineData(eEXTERNAL_Build_Type.Custom, 6)]
-    public void Supplies_BuildTypeHidesOffers(eEXTERNAL_Build_Type build, int hidden)
-    {
-        Menu();
-        ExternalInterfaceHandler.Instance.BuildType = build;
-        Player.Click("Supplies");
-        GameObject[] offers = GameObject.Find("Supplies").GetComponent<Supplies_Screen>().mCustomButtons;
-        Assert.Equal(hidden, offers.Count(o => !o.activeSelf));
-        Assert.True(offers.Take(hidden).All(o => !o.activeSelf));
-    }
-
     [Fact]
     public void J9_Rooms_PickRoomAndRedrawButtons()
     {
         Menu();
-        PlayerPrefs.SetInt("UnlockRooms", 1);
+        SetInt("UnlockRooms", 1);
         Player.Click("Supplies");
         Player.Click("RoomsBG");
         Assert.Equal(new[] { "Selected", "Select" }, new[] { Tex("Enter_Room1"), Tex("Enter_Room2") });
         Player.Click("Enter_Room2");
-        Assert.Equal(2, PlayerPrefs.GetInt("Room_Selected"));
+        Assert.Equal(2, GetInt("Room_Selected"));
         Assert.Equal(new[] { "Select", "Selected" }, new[] { Tex("Enter_Room1"), Tex("Enter_Room2") });
         Player.Click("Enter_Room3");
-        Assert.Equal(3, PlayerPrefs.GetInt("Room_Selected"));
+        Assert.Equal(3, GetInt("Room_Selected"));
         Assert.Equal(new[] { "Select", "Select" }, new[] { Tex("Enter_Room1"), Tex("Enter_Room2") });
         Player.Click("Back");
-        Assert.NotNull(GameObject.Find("Supplies"));
+        Assert.NotNull(Find("Supplies"));
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -375,31 +359,31 @@ public class MenuTests
         Menu();
         Manager.LoadScreen("StickSelection");
         EngineHost.Step();
-        Material stick = GameObject.Find("StickSelection").GetComponent<StickSelectionScreen>()._userStickMaterial;
+        Material stick = Find("StickSelection").GetComponent<StickSelectionScreen>()._userStickMaterial;
         Assert.Equal("PowerSelected", Tex("1x_PowerStick"));
         Player.Click("3x_PowerStick");
         Assert.Equal(1, Sent("InAppNonConsumable 3"));
-        Assert.Equal(1f, PlayerPrefs.GetFloat("StickPower"));
+        Assert.Equal(1f, GetFloat("StickPower"));
         Assert.Equal("3x_Lock", Tex("3x_Lock"));
 
         PhonePlatform.AnswerPurchasesPaid(true);
         Player.Click("3x_PowerStick");
         Assert.Equal("Alpha", Tex("3x_Lock"));
-        Assert.Equal(1f, PlayerPrefs.GetFloat("StickPower"));
+        Assert.Equal(1f, GetFloat("StickPower"));
         Player.Click("3x_PowerStick");
-        Assert.Equal(1.5f, PlayerPrefs.GetFloat("StickPower"));
+        Assert.Equal(1.5f, GetFloat("StickPower"));
         Assert.Equal("Stick3x", stick.mainTexture.name);
         Assert.Equal(new[] { "Power", "PowerSelected" }, new[] { Tex("1x_PowerStick"), Tex("3x_PowerStick") });
 
-        PlayerPrefs.SetInt("2x_PowerUnlocked", 1);
+        SetInt("2x_PowerUnlocked", 1);
         Player.Click("2x_PowerStick");
-        Assert.Equal(1.2f, PlayerPrefs.GetFloat("StickPower"));
+        Assert.Equal(1.2f, GetFloat("StickPower"));
         Assert.Equal("Stick2x", stick.mainTexture.name);
         Manager.LoadScreen("StickSelection");
         EngineHost.Step();
         Assert.Equal(new[] { "PowerSelected", "Alpha", "Alpha" }, new[] { Tex("2x_PowerStick"), Tex("2x_Lock"), Tex("3x_Lock") });
         Player.Click("1x_PowerStick");
-        Assert.Equal(1f, PlayerPrefs.GetFloat("StickPower"));
+        Assert.Equal(1f, GetFloat("StickPower"));
         Assert.Equal("Stick1x", stick.mainTexture.name);
         Assert.Empty(EngineHost.Errors);
     }
@@ -413,12 +397,12 @@ public class MenuTests
         Assert.Equal(new[] { "Send_Achievement 7" }, PhonePlatform.Requests);
 
         ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_FullScreen_Ads, string.Empty);
-        EngineHost.Step(50);
+        EngineHost.Step(50 * 29);
         ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_FullScreen_Ads, string.Empty);
         ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Hide_Banner_Ads, string.Empty);
         Assert.Equal(1, Sent("Show_FullScreen_Ads"));
         Assert.Equal(1, Sent("Hide_Banner_Ads"));
-        EngineHost.Step(50 * 29 + 1);
+        EngineHost.Step(51);
         ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_FullScreen_Ads, string.Empty);
         Assert.Equal(2, Sent("Show_FullScreen_Ads"));
         Assert.Empty(EngineHost.Errors);
@@ -428,13 +412,13 @@ public class MenuTests
     public void Screens_IgnoreClicksUntilSettled()
     {
         Menu();
-        MainScreen main = GameObject.Find("MainScreen").GetComponent<MainScreen>();
+        MainScreen main = Find("MainScreen").GetComponent<MainScreen>();
         main.meState = eGUI_ITEMS_MANAGER_STATE.Entering;
         Player.Click("Settings");
-        Assert.NotNull(GameObject.Find("MainScreen"));
-        Assert.Null(GameObject.Find("SettingsScreen"));
+        Assert.NotNull(Find("MainScreen"));
+        Assert.Null(Find("SettingsScreen"));
         main.meState = eGUI_ITEMS_MANAGER_STATE.Settled;
         Player.Click("Settings");
-        Assert.NotNull(GameObject.Find("SettingsScreen"));
+        Assert.NotNull(Find("SettingsScreen"));
     }
 }

@@ -14,7 +14,7 @@ public class GamePlayArcade : MonoBehaviour
     float ball_Minusx_limit = -10.5f;
     float ball_Plusz_limit = -10.23f;
     float ball_Minusz_limit = -16.8f;
-    public UserControl2 userControl;
+    public UserControl userControl;
     Vector3 initial_dir, initial_pos;
     public Vector3 angular_velocity;
     Vector3 rad_vector, contact_point;

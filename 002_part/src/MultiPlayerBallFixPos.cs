@@ -168,7 +168,6 @@ public class MultiPlayerBallFixPos : MonoBehaviour
             if (senderreceiver.myScore >= 7){
                 senderreceiver.iWon = true;
                 senderreceiver.otherPlayerWon  = false;
-                this.gameObject.active = false;
                 
                 print(senderreceiver.myScore);
                 print("I Won_1");
@@ -176,7 +175,6 @@ public class MultiPlayerBallFixPos : MonoBehaviour
             else{
                 senderreceiver.iWon = false;
                 senderreceiver.otherPlayerWon  = true;
-                this.gameObject.active = false;
                 print(senderreceiver.myScore);
                 print("I Lost_1"); 
             }
