@@ -78,6 +78,31 @@ public static class Pool
         Screens();
     }
 
+    // One shot as the player and the physics engine give it: the strike, the cue ball's contact with
+    // each named object ball (the first is the one judged), and each named ball ("whiteball" for the
+    // cue ball) falling into the hole of the nearest pocket.
+    public static void Shot(params string[] pocketed)
+    {
+        if (!Arcade.WaitForCue()) return;
+        Table.Strike();
+        GameObject white = GameObject.Find("whiteball");
+        foreach (string name in pocketed)
+            if (name != white.name) EngineHost.Collide(white, GameObject.Find(name));
+        foreach (string name in pocketed)
+        {
+            GameObject ball = GameObject.Find(name);
+            Transform hole = null;
+            foreach (Transform part in GameObject.Find("Snooker_table").transform)
+            {
+                Transform inPocket = part.Find("Hole");
+                if (inPocket != null && (hole == null || (inPocket.position - ball.transform.position).sqrMagnitude < (hole.position - ball.transform.position).sqrMagnitude))
+                    hole = inPocket;
+            }
+            EngineHost.Collide(ball, hole.gameObject);
+        }
+        EngineHost.Step();
+    }
+
     // Balls "1".."15" racked under "otherballs", then the cue ball: index 15, as the rules read it.
     static GameObject[] Balls(Table table)
     {

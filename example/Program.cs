@@ -11,9 +11,10 @@ using UnityEngine;
 //   click <item name>    click a screen item, e.g. "click SkillShots", "click Let's Play"
 //   back                 the Escape (Android back) key
 //   shot [ball ...]      aim and strike; the named balls ("1", "2", "whiteball") are pocketed
+//                        (against the computer, the first named ball is the cue ball's first contact)
 public static class Program
 {
-    static string sScreen = string.Empty;
+    static string sScreen = string.Empty, sMatch = string.Empty;
     static int sScenes, sRequests, sErrors;
     static Dictionary<string, object> sPrefs = new Dictionary<string, object>();
 
@@ -58,7 +59,8 @@ public static class Program
                 Player.Back();
                 break;
             case "shot":
-                Arcade.Shot(words.Skip(1).ToArray());
+                if (GameObject.Find("GameManager") != null) Arcade.Shot(words.Skip(1).ToArray());
+                else Pool.Shot(words.Skip(1).ToArray());
                 break;
             default:
                 throw new ArgumentException("unknown action " + words[0]);
@@ -78,6 +80,15 @@ public static class Program
         {
             sScreen = screen;
             Console.WriteLine("  screen: " + screen);
+        }
+        GameObject control = GameObject.Find("GameControl");
+        if (control != null && GameObject.Find("otherballs") != null)
+        {
+            GameControl game = control.GetComponent<GameControl>();
+            string match = "points " + game.playerpoints + " to " + game.AIpoints + (game.Ball_FixPos != null && game.Ball_FixPos.playerFoul ? ", player's foul" : "")
+                + (game.playerwin ? ", player wins" : "") + (game.aiwin ? ", computer wins" : "");
+            if (match != sMatch) Console.WriteLine("  match: " + match);
+            sMatch = match;
         }
         foreach (string request in PhonePlatform.Requests.Skip(sRequests)) Console.WriteLine("  platform: " + request);
         sRequests = PhonePlatform.Requests.Count;

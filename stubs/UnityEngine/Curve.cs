@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public float time, value, inTangent, outTangent;
 
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
             this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
@@ -25,14 +24,6 @@ namespace UnityEngine
             if (keys != null) foreach (Keyframe k in keys) AddKey(k);
         }
 
-        public Keyframe[] keys
-        {
-            get { return mKeys.ToArray(); }
-            set { mKeys.Clear(); if (value != null) foreach (Keyframe k in value) AddKey(k); }
-        }
-
-        public int length { get { return mKeys.Count; } }
-
         // Keeps the keys sorted by time; a key at an existing time is refused (-1), as Unity does.
         public int AddKey(Keyframe key)
         {
@@ -42,7 +33,6 @@ namespace UnityEngine
             mKeys.Insert(i, key);
             return i;
         }
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
 
         public float Evaluate(float time)
         {
@@ -64,11 +54,6 @@ namespace UnityEngine
         {
             float slope = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, slope, slope), new Keyframe(timeEnd, valueEnd, slope, slope));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
     }
 }

@@ -63,8 +63,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Has(MonoBehaviour b, string name) { return Find(b.GetType(), name, 0) != null; }
-
         internal static object Call(MonoBehaviour b, string name, object[] args)
         {
             MethodInfo m = Find(b.GetType(), name, args.Length);
@@ -209,7 +207,7 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (f.IsNotSerialized) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }
@@ -232,7 +230,7 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(Remap(item, map));
                 return copy;
             }
-            if (type.IsClass && type != typeof(string) && type.IsSerializable && type.Assembly != typeof(Engine).Assembly && type.Assembly != typeof(object).Assembly)
+            if (type.IsClass && type != typeof(string) && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(Engine).Assembly && type.Assembly != typeof(object).Assembly)
             {
                 object copy = Activator.CreateInstance(type, true);
                 CopyFields(value, copy, map);
@@ -499,8 +497,6 @@ namespace UnityEngine
             Input.sAxes["Mouse Y"] = delta.y * 0.1f;
         }
 
-        public static void SetAxis(string axis, float value) { Input.sAxes[axis] = value; }
-
         public static void KeyDown(KeyCode key) { Input.Press(Input.sKeys, (int)key); }
 
         public static void KeyUp(KeyCode key) { Input.Release(Input.sKeys, (int)key); }
@@ -545,14 +541,14 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime { get; internal set; } = 0.02f;
+        public static float deltaTime { get; } = 0.02f;
         public static float fixedDeltaTime { get { return deltaTime; } }
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get { return time; } }
         public static int frameCount { get; internal set; }
     }
 
-    public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer, WebGLPlayer }
+    public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
 
     public static class Application
     {
@@ -602,16 +598,12 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { sValues[key] = value; }
         public static void SetString(string key, string value) { sValues[key] = value; }
         public static bool HasKey(string key) { return sValues.ContainsKey(key); }
-        public static void DeleteKey(string key) { sValues.Remove(key); }
         public static void DeleteAll() { sValues.Clear(); }
-        public static void Save() { }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine(message); }
-        public static void LogError(object message) { Console.Error.WriteLine(message); }
     }
 
     public static class Random
@@ -621,9 +613,5 @@ namespace UnityEngine
         public static void InitState(int seed) { sRandom = new System.Random(seed); }
 
         public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }
-
-        public static float Range(float min, float max) { return min + (float)sRandom.NextDouble() * (max - min); }
-
-        public static float value { get { return (float)sRandom.NextDouble(); } }
     }
 }

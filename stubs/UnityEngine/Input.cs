@@ -4,14 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { Escape = 27 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Moved }
 
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
     }
@@ -36,9 +34,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return sMouse.down.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return sMouse.up.Contains(button); }
 
-        public static bool GetKey(KeyCode key) { return sKeys.held.Contains((int)key); }
         public static bool GetKeyDown(KeyCode key) { return sKeys.down.Contains((int)key); }
-        public static bool GetKeyUp(KeyCode key) { return sKeys.up.Contains((int)key); }
 
         public static float GetAxis(string axisName) { return sAxes.TryGetValue(axisName, out float v) ? v : 0; }
 

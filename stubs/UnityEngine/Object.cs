@@ -38,19 +38,13 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public override string ToString() { return name; }
-
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
-
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.mKeepOnLoad = true;
         }
-
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
@@ -71,8 +65,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; internal set; }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, null) { }
 
         public GameObject(string name, params Type[] components)
@@ -89,8 +81,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
 
         public string tag { get { return mTag; } set { mTag = value; } }
-
-        public bool CompareTag(string t) { return mTag == t; }
 
         public bool activeSelf { get { return mActiveSelf; } }
 
@@ -158,8 +148,6 @@ namespace UnityEngine
             foreach (Transform child in transform.mChildren) child.gameObject.Collect(found, includeInactive);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
         public void SendMessage(string methodName, object value)
         {
             foreach (Component c in mComponents.ToArray())
@@ -194,12 +182,9 @@ namespace UnityEngine
         public GameObject gameObject { get { return mGameObject; } }
         public Transform transform { get { return mGameObject.transform; } }
         public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
-        public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
+        public string tag { get { return mGameObject.tag; } }
 
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string methodName, object value = null) { mGameObject.SendMessage(methodName, value); }
     }
@@ -228,21 +213,9 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Engine.sInvokes.Add(new Engine.Pending { owner = this, method = methodName, due = Time.time + time }); }
 
-        public void CancelInvoke(string methodName) { Engine.sInvokes.RemoveAll(p => p.owner == (object)this && p.method == methodName); }
-
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            IEnumerator routine = Engine.Call(this, methodName, new object[0]) as IEnumerator;
-            return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
-        }
-
         public void StopCoroutine(string methodName) { Engine.sRoutines.RemoveAll(r => r.owner == this && r.methodName == methodName); }
-
-        public void StopCoroutine(IEnumerator routine) { Engine.sRoutines.RemoveAll(r => r.owner == this && r.stack.Count > 0 && r.stack.ToArray()[r.stack.Count - 1] == routine); }
-
-        public void StopAllCoroutines() { Engine.sRoutines.RemoveAll(r => r.owner == this); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -261,11 +234,7 @@ namespace UnityEngine
 
         public int childCount { get { return mChildren.Count; } }
 
-        public Transform GetChild(int index) { return mChildren[index]; }
-
         public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
-
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -291,7 +260,6 @@ namespace UnityEngine
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
         public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
-        public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
         public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
 
         public Vector3 lossyScale
@@ -316,7 +284,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
@@ -328,8 +295,6 @@ namespace UnityEngine
         }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
-        public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
@@ -353,8 +318,6 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
@@ -380,12 +343,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string name) { return Find(name); }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.mParent) if (t == other) return true;
-            return false;
-        }
     }
 
     public class RectTransform : Transform

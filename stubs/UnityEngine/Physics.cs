@@ -8,16 +8,10 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionX = 2,
         FreezePositionY = 4,
         FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
-        FreezeRotation = 112,
-        FreezeAll = 126
+        FreezeRotation = 112
     }
 
     public class Rigidbody : Component
@@ -52,10 +46,7 @@ namespace UnityEngine
         public PhysicMaterial material
         {
             get { return mMaterial ?? (mMaterial = new PhysicMaterial()); }
-            set { mMaterial = value; }
         }
-
-        public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
     }
 
     public class SphereCollider : Collider
@@ -85,8 +76,6 @@ namespace UnityEngine
 
         public Collider collider { get { return mOther.GetComponent<Collider>(); } }
         public GameObject gameObject { get { return mOther; } }
-        public Transform transform { get { return mOther.transform; } }
-        public Rigidbody rigidbody { get { return mOther.GetComponent<Rigidbody>(); } }
     }
 
     public struct Ray
@@ -100,9 +89,7 @@ namespace UnityEngine
             mDirection = direction.normalized;
         }
 
-        public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
-
-        public Vector3 GetPoint(float distance) { return origin + mDirection * distance; }
+        public Vector3 direction { get { return mDirection; } }
     }
 
     public struct RaycastHit
@@ -113,7 +100,6 @@ namespace UnityEngine
         public Collider collider;
 
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public struct LayerMask

@@ -27,7 +27,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture;
-        public Color color = Color.white;
     }
 
     public class Renderer : Component
@@ -35,8 +34,7 @@ namespace UnityEngine
         public bool enabled = true;
         Material mMaterial;
 
-        public Material material { get { return mMaterial ?? (mMaterial = new Material()); } set { mMaterial = value; } }
-        public Material sharedMaterial { get { return mMaterial; } set { mMaterial = value; } }
+        public Material material { get { return mMaterial ?? (mMaterial = new Material()); } }
     }
 
     public class LineRenderer : Renderer
@@ -112,7 +110,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1;
-        public AudioClip clip;
         public bool isPlaying;
 
         public void Play() { isPlaying = true; }
@@ -193,7 +190,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
     }
 }
 
