@@ -126,18 +126,14 @@ public static class Arcade
     static GameObject PauseScreen()
     {
         PauseScreen screen = Ui.Screen<PauseScreen>("PauseScreen", true);
-        Ui.Button(screen, "Resume");
-        Ui.Button(screen, "Restart");
-        Ui.Button(screen, "Menu");
+        Ui.Buttons(screen, "Resume", "Restart", "Menu");
         return screen.gameObject;
     }
 
     static GameObject Finish(string name)
     {
         Arcade_Level_Finish screen = Ui.Screen<Arcade_Level_Finish>(name, true);
-        Ui.Button(screen, "Next");
-        Ui.Button(screen, "Restart");
-        Ui.Button(screen, "Menu");
+        Ui.Buttons(screen, "Next", "Restart", "Menu");
         screen._enableStar = Ui.Art("StarOn");
         screen._disableStar_alpha = Ui.Art("StarOff");
         screen._starGUITexture = new GUITexture[3];
@@ -157,8 +153,7 @@ public static class Arcade
     static GameObject Failed()
     {
         Arcade_Level_Failed screen = Ui.Screen<Arcade_Level_Failed>("LevelFailedScreen", true);
-        Ui.Button(screen, "Restart");
-        Ui.Button(screen, "Menu");
+        Ui.Buttons(screen, "Restart", "Menu");
         return screen.gameObject;
     }
 

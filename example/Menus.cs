@@ -33,9 +33,7 @@ public static class Menus
         MainScreen screen = Ui.Screen<MainScreen>("MainScreen", prefab);
         Ui.Button(screen, "SinglePlayer");
         screen._MultiplayerButton = Ui.Button(screen, "MultiPlayer");
-        Ui.Button(screen, "Settings");
-        Ui.Button(screen, "SkillShots");
-        Ui.Button(screen, "Supplies");
+        Ui.Buttons(screen, "Settings", "SkillShots", "Supplies");
         screen._GameCenterButton = Ui.Button(screen, "GameCenter");
         screen._AchievementButton = Ui.Button(screen, "Achievement");
         screen._FaceBookButton = Ui.Button(screen, "FaceBook");
@@ -47,10 +45,7 @@ public static class Menus
     static GameObject SinglePlayerScreen()
     {
         SinglePlayerScreen screen = Ui.Screen<SinglePlayerScreen>("SinglePlayerScreen", true);
-        Ui.Button(screen, "Home");
-        Ui.Button(screen, "EasyMode");
-        Ui.Button(screen, "MediumMode");
-        Ui.Button(screen, "HardMode");
+        Ui.Buttons(screen, "Home", "EasyMode", "MediumMode", "HardMode");
         screen._Charecters = new GUIItemImage[3];
         for (int i = 0; i < screen._Charecters.Length; i++)
             screen._Charecters[i] = Ui.Item<GUIItemImage>(screen, "Avatar_" + (i + 1));
@@ -61,9 +56,7 @@ public static class Menus
     static GameObject MultiPlayerScreen()
     {
         MultiPlayerScreen screen = Ui.Screen<MultiPlayerScreen>("MultiPlayerScreen", true);
-        Ui.Button(screen, "Home");
-        Ui.Button(screen, "GameCenter");
-        Ui.Button(screen, "BlueTooth");
+        Ui.Buttons(screen, "Home", "GameCenter", "BlueTooth");
         screen._waiting = EngineHost.Prefab("Waiting");
         screen._loopTexture = Ui.Art("Loop");
         screen._loopRect = new Rect(0, 0, 64, 64);
@@ -82,8 +75,7 @@ public static class Menus
         screen._OptOutOn = Ui.Button(screen, "OptOutOn").gameObject;
         screen._OptOutOff = Ui.Button(screen, "OptOutOff").gameObject;
         screen._OptOutOff.SetActive(false);
-        Ui.Button(screen, "PrivacyPolicy");
-        Ui.Button(screen, "Home");
+        Ui.Buttons(screen, "PrivacyPolicy", "Home");
 
         // The aim sensitivity slider: a wide bar across the foot of the screen.
         SliderManager slider = screen.gameObject.AddComponent<SliderManager>();
@@ -126,8 +118,7 @@ public static class Menus
         screen._nextButtonImage = screen._nextButton.GetComponent<GUITexture>();
         screen._previousButton = Ui.Button(screen, "Prvs");
         screen._previousButtonImage = screen._previousButton.GetComponent<GUITexture>();
-        Ui.Button(screen, "Home");
-        Ui.Button(screen, "GoToSupplies");
+        Ui.Buttons(screen, "Home", "GoToSupplies");
         screen._levelPageText = Ui.Text(screen, "PageText");
         screen._samleChampionText = Ui.Text(screen, "ChampionText");
         Texture enable = Ui.Art("Star"), disable = Ui.Art("NoStar");

@@ -45,6 +45,11 @@ public static class Ui
         return Item<GUIItemButton>(screen, name);
     }
 
+    public static void Buttons(Component screen, params string[] names)
+    {
+        foreach (string name in names) Button(screen, name);
+    }
+
     public static GUIText Text(Component screen, string name)
     {
         return Node(name, screen.gameObject).AddComponent<GUIText>();
