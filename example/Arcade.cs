@@ -13,6 +13,8 @@ public static class Arcade
     {
         Table table = Table.Build<UserControl2>();
         CueBallManager cueManager = table.whiteball.AddComponent<CueBallManager>();
+        // The cue reads and writes GameControl's flags here too, but no 8-ball shot is judged.
+        table.gameControl.enabled = false;
 
         GameObject pockets = new GameObject("Pockets");
         float[] xs = { -11, 5 }, zs = { -21, -5, 11 };
@@ -166,7 +168,7 @@ public static class Arcade
         return EngineHost.StepUntil(CueReady, maxFrames);
     }
 
-    static bool CueReady()
+    public static bool CueReady()
     {
         GameObject stick = GameObject.Find("/Stick_pivotcenter/User_stick");
         UserControl cue = stick == null ? null : stick.GetComponent<UserControl>();

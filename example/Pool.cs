@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 // The 8-ball scenes: against the computer ("GameScene", "GameScene_2ndEnvrmnt") and two-player play
@@ -9,6 +10,9 @@ public static class Pool
 {
     public const float Left = -11.5f, Right = 5.5f, HeadRail = -17.5f, FootRail = 14.5f, Middle = -1.5f, FootSpot = 6.5f;
 
+    // Whether the last shot against the computer was a foul.
+    public static bool Foul;
+
     // The rack, row by row from the apex: five rows of touching balls, the 8 in the middle.
     static readonly int[] Rack = { 1, 9, 2, 10, 8, 3, 11, 4, 12, 5, 13, 6, 14, 7, 15 };
 
@@ -19,6 +23,8 @@ public static class Pool
         game.playerChance = true;
         game.breakshot = true;
         AI ai = new GameObject("AI").AddComponent<AI>();
+        ai.gamecontrol = game;
+        Foul = false;
         Bed(game);
         GameObject[] balls = Balls(table);
         GameObject shadows = new GameObject("Shadows");
@@ -78,16 +84,27 @@ public static class Pool
         Screens();
     }
 
-    // One shot as the player and the physics engine give it: the strike, the cue ball's contact with
-    // each named object ball (the first is the one judged), and each named ball ("whiteball" for the
-    // cue ball) falling into the hole of the nearest pocket.
+    // One shot as the player and the physics engine give it: the strike (against the computer, on its
+    // turn, the computer's own), the cue ball's contact with each named object ball (the first is the
+    // one judged), each named ball ("whiteball" for the cue ball) falling into the hole of the nearest
+    // pocket, then every ball stopping.
     public static void Shot(params string[] pocketed)
     {
-        if (!Arcade.WaitForCue()) return;
-        Table.Strike();
+        List<string> touched = new List<string>(pocketed);
+        touched.Remove("whiteball");
+        Shot(touched.ToArray(), pocketed);
+    }
+
+    // A shot whose cue ball touches some balls and pockets others.
+    public static void Shot(string[] touched, string[] pocketed)
+    {
+        GameControl game = GameObject.Find("GameControl").GetComponent<GameControl>();
+        if (game.aiChance) EngineHost.StepUntil(() => game.counting, 500);
+        else if (Arcade.WaitForCue()) Table.Strike();
+        else return;
         GameObject white = GameObject.Find("whiteball");
-        foreach (string name in pocketed)
-            if (name != white.name) EngineHost.Collide(white, GameObject.Find(name));
+        foreach (string name in touched)
+            EngineHost.Collide(white, GameObject.Find(name));
         foreach (string name in pocketed)
         {
             GameObject ball = GameObject.Find(name);
@@ -100,7 +117,20 @@ public static class Pool
             }
             EngineHost.Collide(ball, hole.gameObject);
         }
+        Settle();
+    }
+
+    // Every ball stops, as the physics engine would end a shot; against the computer the game then
+    // judges the shot and runs until the next shot can be taken or the match is over.
+    public static void Settle()
+    {
+        GameControl game = GameObject.Find("GameControl").GetComponent<GameControl>();
+        foreach (GameObject ball in GameObject.Find("GamePlay").GetComponent<GamePlayArcade>().allballs)
+            ball.GetComponent<Rigidbody>().velocity = ball.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+        Foul = game.allballs != null && (game.Ball_FixPos.playerFoul || game.Ball_FixPos.AIFoul || !game.anyBallTouched);
         EngineHost.Step();
+        if (game.allballs != null)
+            EngineHost.StepUntil(() => game.counting || Arcade.CueReady() || !game.playerChance && !game.aiChance, 500);
     }
 
     // Balls "1".."15" racked under "otherballs", then the cue ball: index 15, as the rules read it.

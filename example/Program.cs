@@ -11,11 +11,12 @@ using UnityEngine;
 //   click <item name>    click a screen item, e.g. "click SkillShots", "click Let's Play"
 //   back                 the Escape (Android back) key
 //   shot [ball ...]      aim and strike; the named balls ("1", "2", "whiteball") are pocketed
-//                        (against the computer, the first named ball is the cue ball's first contact)
+//                        (against the computer, the first named ball is the cue ball's first contact;
+//                        on the computer's turn it is what the computer's strike gives)
 public static class Program
 {
     static string sScreen = string.Empty, sMatch = string.Empty;
-    static int sScenes, sRequests, sErrors;
+    static int sScenes, sRequests, sErrors, sPages;
     static Dictionary<string, object> sPrefs = new Dictionary<string, object>();
 
     public static void Main(string[] args)
@@ -82,14 +83,18 @@ public static class Program
             Console.WriteLine("  screen: " + screen);
         }
         GameObject control = GameObject.Find("GameControl");
-        if (control != null && GameObject.Find("otherballs") != null)
+        GameControl game = control == null ? null : control.GetComponent<GameControl>();
+        if (game != null && game.allballs != null)
         {
-            GameControl game = control.GetComponent<GameControl>();
-            string match = "points " + game.playerpoints + " to " + game.AIpoints + (game.Ball_FixPos != null && game.Ball_FixPos.playerFoul ? ", player's foul" : "")
+            string match = (game.playerChance ? "player's turn" : game.aiChance ? "computer's turn" : "match over")
+                + (game.groupAsigned ? ", player has " + (game.allballs[0].tag == "ball" ? "1-7" : "9-15") : "")
+                + ", points " + game.playerpoints + " to " + game.AIpoints + (Pool.Foul ? ", foul" : "")
                 + (game.playerwin ? ", player wins" : "") + (game.aiwin ? ", computer wins" : "");
             if (match != sMatch) Console.WriteLine("  match: " + match);
             sMatch = match;
         }
+        foreach (string url in EngineHost.OpenedURLs.Skip(sPages)) Console.WriteLine("  page: " + url);
+        sPages = EngineHost.OpenedURLs.Count;
         foreach (string request in PhonePlatform.Requests.Skip(sRequests)) Console.WriteLine("  platform: " + request);
         sRequests = PhonePlatform.Requests.Count;
         Dictionary<string, object> prefs = EngineHost.Prefs;

@@ -54,6 +54,7 @@ public class Table
         table.gamePlay.distance = 12;
         table.gamePlay.camFwdspeed = 0.5f;
         table.gamePlay.ball_Material = new PhysicMaterial();
+        table.gameControl.gamePlay = table.gamePlay;
 
         UserControl cue = userStick.AddComponent<TCue>();
         cue.enabled = false;

@@ -114,35 +114,84 @@ public class PoolTests
         Assert.Empty(EngineHost.Errors);
     }
 
+    // A match from the break to a win, judged by GameControl, with the computer taking its shots.
     [Fact]
-    public void J15_EightBallRules_FoulPotAndScratchAgainstTheComputer()
+    public void J15_EightBallAgainstTheComputer_FromTheBreakToAWin()
     {
         Load("GameScene");
         GameControl game = Game;
-        game.breakshot = false;
-        game.groupAsigned = true;
-        Table.Strike();
-        GameObject white = Find("whiteball"), three = Ball("3"), hole = Hole(5);
+        AI ai = Find("AI").GetComponent<AI>();
+        GameObject white = Find("whiteball");
+        Texture one = Ball("1").GetComponent<Renderer>().material.mainTexture;
 
-        EngineHost.Collide(white, Ball("9"));
-        Assert.True(game.anyBallTouched);
-        Assert.True(game.Ball_FixPos.playerFoul);
-        game.Ball_FixPos.playerFoul = false;
-
-        EngineHost.Collide(three, hole);
+        // The break pots the 1: the player takes 1-7 and keeps the turn; the ball shows in its pocket.
+        Pool.Shot("1");
+        Assert.True(game.groupAsigned && game.playerChance && !game.breakshot);
         Assert.Equal(1, game.playerpoints);
-        Assert.True(game.playerBallCl);
-        Assert.False(three.activeSelf);
-        Assert.True(Body(three).isKinematic);
-        Transform shown = hole.transform.Find("3_InPocket");
-        Assert.Same(three.GetComponent<Renderer>().material.mainTexture, shown.GetComponent<Renderer>().material.mainTexture);
+        Assert.Equal(new[] { "ball", "8Ball", "AIBall" }, new[] { Ball("2").tag, Ball("8").tag, Ball("9").tag });
+        Assert.Same(one, Find("1_InPocket").GetComponent<Renderer>().material.mainTexture);
         Assert.Contains(EngineHost.PlayedClips, c => c.name == "BallInHole");
 
-        EngineHost.Collide(white, hole);
-        Assert.True(game.Ball_FixPos.playerFoul);
-        Assert.False(game.playerBallCl);
-        Assert.Equal(new Vector3(100, 100, 100), white.transform.position);
-        Assert.True(Body(white).isKinematic);
+        // A miss passes the turn: the computer aims at its nearest ball, 0.4 behind it on the line
+        // from the hole nearest to it, and strikes.
+        Pool.Shot(new[] { "2" }, new string[0]);
+        Assert.True(game.aiChance && game.counting && !game.playerChance);
+        Assert.Equal("9", ai.selectedObject);
+        Assert.Same(Hole(5).transform, ai.holeSelected);
+        Assert.False(ai.reflactionSelected);
+        Vector3 nine = Ball("9").transform.position, behindNine = nine - (Hole(5).transform.position - nine).normalized * 0.4f;
+        Near((behindNine - white.transform.position).normalized * ai.speedToGo, Body(white).velocity);
+
+        // Its scratch gives the player the cue ball back, free, at the head spot.
+        Pool.Shot("whiteball");
+        Assert.True(game.playerChance && !game.aiChance);
+        Near(Table.CuePosition, white.transform.position);
+        Assert.False(Body(white).isKinematic || game.uiHandler.putBall);
+        Assert.Equal(RigidbodyConstraints.None, Body(white).constraints);
+
+        // The 8 with seven down wins and ends the match; the game goes back to the menu.
+        Pool.Shot("2", "3", "4", "5", "6", "7");
+        Assert.Equal(7, game.playerpoints);
+        Pool.Shot("8");
+        Assert.True(game.playerwin && !game.aiwin && !game.playerChance && !game.aiChance);
+        Assert.True(EngineHost.StepUntil(() => Application.loadedLevelName == "GUIScene", 200));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void EightBallJudging_FoulOpenTableAndBankShot()
+    {
+        // Two pots on the break leave the table open, and the breaker keeps the turn.
+        Load("GameScene");
+        GameControl game = Game;
+        Pool.Shot("1", "9");
+        Assert.False(game.groupAsigned);
+        Assert.True(game.playerChance);
+        Assert.Equal(0, game.playerpoints + game.AIpoints);
+
+        // A shot whose cue ball touches no ball is a foul: the turn passes.
+        Pool.Shot();
+        Assert.True(game.aiChance && !game.playerChance);
+
+        // The computer's pot on the open table gives it that ball's group; each side's points count
+        // its balls already down.
+        Pool.Shot("10");
+        Assert.True(game.groupAsigned);
+        Assert.Equal(new[] { 1, 2 }, new[] { game.playerpoints, game.AIpoints });
+        Assert.True(game.playerChance);
+
+        // Touching the computer's ball first is a foul: the turn passes even though the 2 went down.
+        Pool.Shot(new[] { "11" }, new[] { "2" });
+        Assert.Equal(2, game.playerpoints);
+        Assert.True(game.aiChance);
+
+        // With the 2 in the way to its 9, the computer banks off the nearest cushion.
+        BankShot(1);
+        AI ai = Find("AI").GetComponent<AI>();
+        Assert.Equal("9", ai.selectedObject);
+        Assert.True(ai.reflactionSelected);
+        Transform white = Find("whiteball").transform, headCushion = Find("/Snooker_table/Cushion5").transform;
+        Near((headCushion.position - white.position).normalized * ai.speedToGo, Body(white.gameObject).velocity);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -178,7 +227,6 @@ public class PoolTests
     }
 
     [Theory]
-    [InlineData("GameScene", 7, false, true)]
     [InlineData("GameScene", 6, false, false)]
     [InlineData("GameScene", 7, true, false)]
     [InlineData("MultiPlayerScene", 7, false, true)]
@@ -190,19 +238,17 @@ public class PoolTests
         MultiPlayerControl match = Match;
         if (match == null)
         {
-            game.breakshot = false;
-            game.groupAsigned = true;
-            game.playerpoints = down;
+            Pool.Shot("1");
+            Pool.Shot(Enumerable.Range(2, down - 1).Select(n => n.ToString()).ToArray());
+            Pool.Shot(scratchFirst ? new[] { "whiteball", "8" } : new[] { "8" });
         }
         else
         {
             match.breakShot = false;
             match.groupAssigned = true;
             match.senderReceiver.myScore = down;
+            EngineHost.Collide(Ball("8"), Hole(6));
         }
-        if (scratchFirst)
-            EngineHost.Collide(Find("whiteball"), Hole(1));
-        EngineHost.Collide(Ball("8"), Hole(6));
         bool won = match == null ? game.playerwin : match.senderReceiver.iWon;
         bool lost = match == null ? game.aiwin : match.senderReceiver.otherPlayerWon;
         Assert.Equal(wins, won);
@@ -229,41 +275,42 @@ public class PoolTests
         Assert.Equal(0, game.playerpoints);
         Assert.Equal(new[] { "Send_Achievement 5", "Send_Achievement 6" }, PhonePlatform.Requests.Where(r => r.StartsWith("Send_Achievement")));
 
-        game.breakshot = false;
+        Pool.Settle();
+        Assert.False(game.breakshot);
         EngineHost.Collide(Ball("5"), cushion);
         Assert.Equal(1, game.HsBreak[11]);
         Assert.Equal(1, game.HsBreak.Sum());
         Assert.Empty(EngineHost.Errors);
     }
 
-    // The computer's plan (no computer player here: its shot is set as its planner would): a bank
-    // off a cushion onto ball 5, to go into pocket 6.
+    // The computer's turn with its bank onto the 9 planned: the break pots the 1, and the player's
+    // miss leaves the 2 in front of the 9.
+    static void BankShot(int difficulty)
+    {
+        Load("GameScene", difficulty);
+        Pool.Shot("1");
+        Ball("2").transform.position = new Vector3(-3, Table.CuePosition.y, 0);
+        Pool.Shot(new[] { "2" }, new string[0]);
+    }
+
+    // The computer's bank onto its 9 (the 2 in the way), toward pocket 5.
     [Theory]
     [InlineData(1)]
     [InlineData(2)]
     [InlineData(3)]
     public void ComputerAssists_FollowTheDifficulty(int difficulty)
     {
-        Load("GameScene", difficulty);
-        GameControl game = Game;
-        game.playerChance = false;
-        game.aiChance = true;
-        AI ai = Find("AI").GetComponent<AI>();
-        GameObject white = Find("whiteball"), five = Ball("5"), six = Ball("6");
-        Transform hole = Hole(6).transform;
-        ai.reflactionSelected = true;
-        ai.selectedObject = "5";
-        ai.holeSelected = hole;
-        ai.speedToGo = 10;
-        Vector3 shot = new Vector3(3, 0, 12);
-        Body(white).velocity = shot;
+        BankShot(difficulty);
+        GameObject white = Find("whiteball"), nine = Ball("9"), six = Ball("6");
+        Transform hole = Hole(5).transform;
+        Vector3 shot = Body(white).velocity;
 
-        EngineHost.Collide(white, Find("/Snooker_table/Cushion3"), "OnCollisionExit");
-        Vector3 behindFive = five.transform.position - (hole.position - five.transform.position).normalized * 0.4f;
-        Near(difficulty >= 2 ? (behindFive - white.transform.position).normalized * 10 : shot, Body(white).velocity);
+        EngineHost.Collide(white, Find("/Snooker_table/Cushion5"), "OnCollisionExit");
+        Vector3 behindNine = nine.transform.position - (hole.position - nine.transform.position).normalized * 0.4f;
+        Near(difficulty >= 2 ? (behindNine - white.transform.position).normalized * 10 : shot, Body(white).velocity);
 
-        EngineHost.Collide(white, five);
-        Near(difficulty >= 3 ? (hole.position - five.transform.position).normalized * 10 : Vector3.zero, Body(five).velocity);
+        EngineHost.Collide(white, nine);
+        Near(difficulty >= 3 ? (hole.position - nine.transform.position).normalized * 10 : Vector3.zero, Body(nine).velocity);
 
         // A pocket's mouth pulls a moving ball toward its back, and stops a slow cue ball.
         GameObject mouth = Find("/Snooker_table/Pocket4");

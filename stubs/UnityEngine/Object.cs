@@ -173,6 +173,12 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy && !go.mDestroyed) return go;
             return null;
         }
+
+        // The active objects with the tag.
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.sObjects.FindAll(go => go.tag == tag && go.activeInHierarchy && !go.mDestroyed).ToArray();
+        }
     }
 
     public class Component : Object
