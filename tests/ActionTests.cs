@@ -179,27 +179,18 @@ public class ActionTests
     public void J21_AimSensitivity_DragOnTheStripMovesTheTabAndStoresTheMappedValue()
     {
         Scenes.Start("Empty");
-        SliderManager slider = null;
-        EngineHost.Build(() =>
-        {
-            slider = new GameObject("Slider").AddComponent<SliderManager>();
-            slider._sliderBG = Picture("Background", new Rect(-307, -20, 614, 40));
-            slider._sliderTab = Picture("Tab", new Rect(-10, -20, 20, 40));
-            slider._filledBar = Picture("Filled", new Rect(-307, -10, 0, 20));
-            slider._tabMinimumPosition = 0.2f;
-            slider._tabMaximumPosition = 0.8f;
-            slider._key = "Sensitivity";
-        });
+        SliderManager slider = Slider();
         EngineHost.Step();
         Transform tab = slider._sliderTab.transform;
-        Assert.Equal(0.78f, tab.position.x, 3);
+        // The stored 0.78 is a share of the strip: 0.2 + 0.78 * 0.6.
+        Assert.Equal(0.668f, tab.position.x, 3);
         // A press off the strip does not take the tab.
         EngineHost.SetMousePosition(new Vector2(307.2f, 100));
         EngineHost.MouseDown();
         EngineHost.Step();
         EngineHost.MoveMouse(new Vector2(0, 284));
         EngineHost.Step();
-        Assert.Equal(0.78f, tab.position.x, 3);
+        Assert.Equal(0.668f, tab.position.x, 3);
         EngineHost.MouseUp();
         EngineHost.Step();
         EngineHost.MouseDown();
@@ -215,7 +206,31 @@ public class ActionTests
         EngineHost.MouseUp();
         EngineHost.Step();
         Assert.Equal(0.75f, PlayerPrefs.GetFloat("Sensitivity"), 3);
+        // The tab stays where it was let go, and the next visit keeps the choice.
+        EngineHost.Step();
+        Assert.Equal(0.65f, tab.position.x, 3);
+        EngineHost.LoadScene("Empty");
+        slider = Slider();
+        EngineHost.Step();
+        Assert.Equal(0.65f, slider._sliderTab.transform.position.x, 3);
+        Assert.Equal(0.75f, PlayerPrefs.GetFloat("Sensitivity"), 3);
         Assert.Empty(EngineHost.Errors);
+    }
+
+    static SliderManager Slider()
+    {
+        SliderManager slider = null;
+        EngineHost.Build(() =>
+        {
+            slider = new GameObject("Slider").AddComponent<SliderManager>();
+            slider._sliderBG = Picture("Background", new Rect(-307, -20, 614, 40));
+            slider._sliderTab = Picture("Tab", new Rect(-10, -20, 20, 40));
+            slider._filledBar = Picture("Filled", new Rect(-307, -10, 0, 20));
+            slider._tabMinimumPosition = 0.2f;
+            slider._tabMaximumPosition = 0.8f;
+            slider._key = "Sensitivity";
+        });
+        return slider;
     }
 
     [Fact]

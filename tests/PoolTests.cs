@@ -104,6 +104,28 @@ public class PoolTests
         Near(1.5f * shot, Body(Find("whiteball")).velocity);
         Assert.Empty(EngineHost.Errors);
 
+        // Aimed at a cushion the strike is as strong as at a ball, and weaker only within a unit of it.
+        foreach (float gap in new[] { 4f, 1.2f })
+        {
+            Load("GameScene");
+            GameObject cushion = new GameObject("Cushion") { tag = "board" };
+            cushion.AddComponent<SphereCollider>();
+            cushion.transform.position = from + (gap + 0.5f) * aim;
+            Table.Strike();
+            Near((gap > 2 ? 1 : 0.4f) * shot, Body(Find("whiteball")).velocity);
+        }
+
+        // On a 512 x 384 screen a press 22 pixels left of the spin disc's centre puts spin on.
+        Load("GameScene");
+        EngineHost.SetScreenSize(512, 384);
+        EngineHost.LoadScene("GameScene");
+        EngineHost.Step(5);
+        EngineHost.SetMousePosition(new Vector2(478.06f - 22, 48.14f));
+        EngineHost.MouseDown();
+        EngineHost.Step(2);
+        Near(new Vector3(-22 / 15000f, 0, 0), Find("User_stick").transform.localPosition);
+        EngineHost.MouseUp();
+
         // In two-player play the strike goes to the other device: aim, spin, power.
         Load("MultiPlayerScene", player: 1);
         Table.Strike();

@@ -29,8 +29,8 @@ public class AdjustCameraViewPort : MonoBehaviour
 		// path; the 0.75 field value applies only until Start runs.
 		mfRequiredRatio = _RequiredRatio.x/_RequiredRatio.y; 
 		mOriginalViewRect = mCamera.rect;
-		mCurScreenHeight = Screen.width;
-		mCurScreenWidth = Screen.height;
+		mCurScreenHeight = Screen.height;
+		mCurScreenWidth = Screen.width;
 		StartCoroutine(Delay());
 	}
 	

@@ -168,22 +168,24 @@ public class LevelManager : MonoBehaviour {
         string temp1 = PlayerPrefs.GetString("Selected_Stage_Level");
         string[] temp2 = temp1.Split('_');
         int tempLevel = int.Parse(temp2[1]);
+        // The key reads like "Stage_2Level_3_stars", and readers must build it the same way. A
+        // replay keeps the best result.
+        string starsKey = "Stage_" + _stage.ToString() + "Level_" + (tempLevel).ToString() + "_stars";
         if (FinishedInShots >= _level[m_currentLevel]._shotsFor1Star)
         {
             _getStars = 1;
             
-            // The key reads like "Stage_2Level_3_stars", and readers must build it the same way.
-            PlayerPrefs.SetInt("Stage_" + _stage.ToString() + "Level_" + (tempLevel).ToString() + "_stars", 1);
+            PlayerPrefs.SetInt(starsKey, Mathf.Max(1, PlayerPrefs.GetInt(starsKey)));
         }
         else if (FinishedInShots >= _level[m_currentLevel]._shotsFor2Star && FinishedInShots < _level[m_currentLevel]._shotsFor1Star)
         {
             _getStars = 2;
-            PlayerPrefs.SetInt("Stage_" + _stage.ToString() + "Level_" + (tempLevel).ToString() + "_stars", 2);
+            PlayerPrefs.SetInt(starsKey, Mathf.Max(2, PlayerPrefs.GetInt(starsKey)));
         }
         else if (FinishedInShots <= _level[m_currentLevel]._shotsFor3Star || FinishedInShots < _level[m_currentLevel]._shotsFor2Star)
         {
             _getStars = 3;
-            PlayerPrefs.SetInt("Stage_" + _stage.ToString() + "Level_" + (tempLevel).ToString() + "_stars", 3);
+            PlayerPrefs.SetInt(starsKey, Mathf.Max(3, PlayerPrefs.GetInt(starsKey)));
         }
         string temp3 = PlayerPrefs.GetString("Selected_Stage_Level");
         string[] temp4 = temp3.Split('_');

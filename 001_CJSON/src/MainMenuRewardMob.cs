@@ -64,8 +64,8 @@ public class MainMenuRewardMob : MonoBehaviour
         PlayerPrefs.SetFloat("vly", 0.0f);
         PlayerPrefs.SetFloat("vlz", 0.0f);
         PlayerPrefs.SetFloat("angx", 0.0f);
-        PlayerPrefs.SetFloat("angx", 0.0f);
-        PlayerPrefs.SetFloat("angx", 0.0f);
+        PlayerPrefs.SetFloat("angy", 0.0f);
+        PlayerPrefs.SetFloat("angz", 0.0f);
         PlayerPrefs.SetInt("chance", 0);
         PlayerPrefs.SetInt("myScore", 0);
         PlayerPrefs.SetInt("othScore", 0);

@@ -80,8 +80,8 @@ public class MainScreen : GUIItemsManager
         PlayerPrefs.SetFloat("vly", 0.0f);
         PlayerPrefs.SetFloat("vlz", 0.0f);
         PlayerPrefs.SetFloat("angx", 0.0f);
-        PlayerPrefs.SetFloat("angx", 0.0f);
-        PlayerPrefs.SetFloat("angx", 0.0f);
+        PlayerPrefs.SetFloat("angy", 0.0f);
+        PlayerPrefs.SetFloat("angz", 0.0f);
 
         // game data
         PlayerPrefs.SetInt("chance", 0);

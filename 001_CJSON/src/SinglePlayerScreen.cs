@@ -132,10 +132,12 @@ public class SinglePlayerScreen : GUIItemsManager {
         if (miDefaultChar == _Charecters.Length)
         {
             _ArrowButton[1].gameObject.SetActive(false);
+            _ArrowButton[0].gameObject.SetActive(true);
         }
         else if (miDefaultChar == 1)
         {
             _ArrowButton[0].gameObject.SetActive(false);
+            _ArrowButton[1].gameObject.SetActive(true);
         }
         else
         {

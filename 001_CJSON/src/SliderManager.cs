@@ -26,12 +26,11 @@ public class SliderManager : MonoBehaviour {
             PlayerPrefs.SetFloat(_key, 0.78f);
             PlayerPrefs.SetInt("Load_xTime", 1);
         }
-        PlayerPrefs.SetFloat(_key, 0.78f);
-        SetWidth(PlayerPrefs.GetFloat(_key));  
+        SetSenstivity(0, 1, _tabMinimumPosition, _tabMaximumPosition, PlayerPrefs.GetFloat(_key));
 	}
 	
 	void Update () {
-        Mathf.Clamp(_sliderTab.transform.position.x, _tabMinimumPosition, _tabMaximumPosition);
+        _sliderTab.transform.position = new Vector3(Mathf.Clamp(_sliderTab.transform.position.x, _tabMinimumPosition, _tabMaximumPosition), _sliderTab.transform.position.y, _sliderTab.transform.position.z);
 
         if (_enableFilling == false && Input.GetMouseButtonDown (0)){
             if (_sliderBG.HitTest(Input.mousePosition))
@@ -51,7 +50,7 @@ public class SliderManager : MonoBehaviour {
 		}
         else
         {
-            _sliderTab.transform.position = new Vector3(PlayerPrefs.GetFloat(_key), _sliderTab.transform.position.y, _sliderTab.transform.position.z);
+            SetSenstivity(0, 1, _tabMinimumPosition, _tabMaximumPosition, PlayerPrefs.GetFloat(_key));
         }
                 
 	}
@@ -80,7 +79,7 @@ public class SliderManager : MonoBehaviour {
         float dx = _currentX - x1;
         float value = m1 * dx + y1;
          
-        SetWidth(value * Screen.width);
+        SetWidth(value);
     }
     private void StoreSenstivity(float x1, float x2, float y1, float y2, float _currentX)
     {

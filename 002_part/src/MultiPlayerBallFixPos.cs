@@ -168,6 +168,7 @@ public class MultiPlayerBallFixPos : MonoBehaviour
             if (senderreceiver.myScore >= 7){
                 senderreceiver.iWon = true;
                 senderreceiver.otherPlayerWon  = false;
+                this.gameObject.active = false;
                 
                 print(senderreceiver.myScore);
                 print("I Won_1");
@@ -175,13 +176,14 @@ public class MultiPlayerBallFixPos : MonoBehaviour
             else{
                 senderreceiver.iWon = false;
                 senderreceiver.otherPlayerWon  = true;
+                this.gameObject.active = false;
                 print(senderreceiver.myScore);
                 print("I Lost_1"); 
             }
             if(ball8.active == false && senderreceiver.myScore >= 7)
             {
-                senderreceiver.iWon = false;
-                senderreceiver.otherPlayerWon  = true;
+                senderreceiver.iWon = true;
+                senderreceiver.otherPlayerWon  = false;
                 this.gameObject.active = false;
                 print(senderreceiver.myScore);
                 print("I Won_2");

@@ -23,7 +23,7 @@ public class MultiPlayerBoundryClsn : MonoBehaviour
 
         // Only the faster ball of a pair plays the click, so each impact sounds once; volume is
         // speed times 0.04 times the game sound setting, e.g. speed 10 at full volume gives 0.4.
-        if ((other.collider.gameObject.tag == "ball" || other.collider.gameObject.tag == "AIBall" || other.collider.gameObject.tag == "Wball") &&  (this.GetComponent<Rigidbody>().velocity.magnitude> other.collider.gameObject.GetComponent<Rigidbody>().velocity.magnitude))
+        if ((other.collider.gameObject.tag == "ball" || other.collider.gameObject.tag == "AIBall" || other.collider.gameObject.tag == "8Ball" || other.collider.gameObject.tag == "Wball") &&  (this.GetComponent<Rigidbody>().velocity.magnitude> other.collider.gameObject.GetComponent<Rigidbody>().velocity.magnitude))
         {
             AudioSource.PlayClipAtPoint(ballCollisionClip, this.transform.position, this.GetComponent<Rigidbody>().velocity.magnitude * 4 / 100 * clipVolume);
         }

@@ -356,7 +356,7 @@ public class UserControl : MonoBehaviour {
 				PlayerPrefs.SetString("Tout" , "Tutorial_Off");
 			}
 		}
-     	else if(Vector2.Distance(new Vector2(Input.mousePosition.x, height-Input.mousePosition.y),centerPoint) < whiteTwidth*0.5f*width/1024)
+     	else if(Vector2.Distance(new Vector2(Input.mousePosition.x, height-Input.mousePosition.y),centerPoint) < whiteTwidth*0.5f)
 		{
 			stickSpinflag = true;
 		}
@@ -397,14 +397,14 @@ public class UserControl : MonoBehaviour {
 					// held between 0 and 0.15. Only the pull sets hitPower.
 					if(y_axis < 0)
 					{
-						stickShiftdistance += Mathf.Abs(0.01f * Input.GetAxis("Mouse Y"));
+						stickShiftdistance += Mathf.Abs(0.01f * y_axis);
 						stickShiftdistance = Mathf.Clamp(stickShiftdistance , 0 , 0.15f);
 						stick.transform.localPosition = new Vector3 (stick.transform.localPosition.x,stick.transform.localPosition.y , -stickShiftdistance);
 						hitPower = stickShiftdistance;
 					}
 					else if(y_axis > 0)
 					{
-						stickShiftdistance -= 0.05f * Input.GetAxis("Mouse Y");
+						stickShiftdistance -= 0.05f * y_axis;
 						stickShiftdistance = Mathf.Clamp(stickShiftdistance , 0 , 0.15f);
 						stick.transform.localPosition = new Vector3 (stick.transform.localPosition.x,stick.transform.localPosition.y , -stickShiftdistance);
 					}
@@ -724,9 +724,9 @@ public class UserControl : MonoBehaviour {
 				
 				targetHitangle = Vector3.Angle(hiddenPoint.transform.forward , afterHitwballdirection);
 				
-				// At exactly 90 degrees the shot is full on. The cue ball's direction is then set
-				// to the reverse of the aim.
-				if(targetHitangle < 90)
+				// At exactly 90 degrees the shot is full on. The first perpendicular is kept, so
+				// the cue ball stops (cos 90 = 0) and the object ball takes the whole speed.
+				if(targetHitangle <= 90)
 					afterHitwballdirection = Vector3.Cross((targetBallHit.transform.position - beforeHitwballpos) , Vector3.up);
 				else if(targetHitangle > 90)
 					afterHitwballdirection = -Vector3.Cross((targetBallHit.transform.position - beforeHitwballpos) , Vector3.up);
@@ -776,6 +776,7 @@ public class UserControl : MonoBehaviour {
 						// The ball's centre stops half a unit (one radius) off the cushion along
 						// its normal. That is where the ghost ball is drawn.
 						beforeHitwballpos = targetBallHit.point + 0.5f * targetBallHit.normal;
+						beforeHitwballdistance = Vector3.Distance(whiteBall.transform.position , beforeHitwballpos);
 						afterHitwballdirection = Vector3.Reflect(hiddenPoint.transform.forward , targetBallHit.normal).normalized;
 						boundryHitnormal = -targetBallHit.normal.normalized;
 						

@@ -65,7 +65,7 @@ public class boundrycollision : MonoBehaviour
 				topCam.enabled = true;
 			}
 		}
-		if(other.collider.gameObject.tag == "ball" || other.collider.gameObject.tag == "AIBall" || other.collider.gameObject.tag == "Wball"){
+		if(other.collider.gameObject.tag == "ball" || other.collider.gameObject.tag == "AIBall" || other.collider.gameObject.tag == "8Ball" || other.collider.gameObject.tag == "Wball"){
 			// Only the faster ball of the pair plays the click, so one impact gives a single
 			// sound; the volume is 4% of the speed times the sound setting.
 			if(GetComponent<Rigidbody>().velocity.magnitude > other.collider.gameObject.GetComponent<Rigidbody>().velocity.magnitude){
