@@ -13,16 +13,16 @@ public class HoleScripAI : MonoBehaviour
     {
         // On hard levels during the computer's turn, a moving object ball above the drop height is
         // redirected straight at backHole, keeping its speed.
-        if(gameControl.aiChance==true && other.GetComponent<Collider>().tag!="Wball" && other.GetComponent<Collider>().GetComponent<Rigidbody>().velocity.magnitude>(0) && other.GetComponent<Collider>().transform.position.y>-0.640000f && difficulty >=3)
-            other.GetComponent<Collider>().GetComponent<Rigidbody>().velocity = (backHole.position - other.GetComponent<Collider>().transform.position).normalized * other.GetComponent<Rigidbody>().velocity.magnitude;
+        if(gameControl.aiChance==true && other.tag!="Wball" && other.GetComponent<Rigidbody>().velocity.magnitude>(0) && other.transform.position.y>-0.64f && difficulty >=3)
+            other.GetComponent<Rigidbody>().velocity = (backHole.position - other.transform.position).normalized * other.GetComponent<Rigidbody>().velocity.magnitude;
 
         // A slow cue ball entering the pocket trigger on the computer's turn is stopped dead
         // instead of falling in.
-        if (gameControl.aiChance == true && other.GetComponent<Collider>().tag == "Wball")
+        if (gameControl.aiChance == true && other.tag == "Wball")
         {
-            if(other.GetComponent<Collider>().gameObject.GetComponent<Rigidbody>().velocity.sqrMagnitude < 0.5f){ 
-                other.GetComponent<Collider>().gameObject.GetComponent<Rigidbody>().velocity=Vector3.zero;
-                other.GetComponent<Collider>().gameObject.GetComponent<Rigidbody>().angularVelocity =Vector3.zero;
+            if(other.GetComponent<Rigidbody>().velocity.sqrMagnitude < 0.5f){ 
+                other.GetComponent<Rigidbody>().velocity=Vector3.zero;
+                other.GetComponent<Rigidbody>().angularVelocity =Vector3.zero;
             }
         }
     }

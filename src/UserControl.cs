@@ -132,9 +132,9 @@ public class UserControl : MonoBehaviour {
 	// renderers back on, but mbShowLines stays as set.
 	if(PlayerPrefs.GetInt("GuideLines") == 1 || PlayerPrefs.GetInt("GuideLines") == 0)
 	{
-		((Renderer) line.GetComponent<Renderer>()).enabled = false;
-		((Renderer) line2.GetComponent<Renderer>()).enabled = false;
-		((Renderer) mainLine.GetComponent<Renderer>()).enabled = false;
+		line.GetComponent<Renderer>().enabled = false;
+		line2.GetComponent<Renderer>().enabled = false;
+		mainLine.GetComponent<Renderer>().enabled = false;
 		testBall.GetComponent<Renderer>().enabled = false;
 		mainLineRenderer.enabled = false;
 		secondLineRenderer.enabled = false;
@@ -143,9 +143,9 @@ public class UserControl : MonoBehaviour {
 	
 	if(network != 0)
 	{
-	((Renderer) line.GetComponent<Renderer>()).enabled = true;
-	((Renderer) line2.GetComponent<Renderer>()).enabled = true;
-	((Renderer) mainLine.GetComponent<Renderer>()).enabled = true;
+	line.GetComponent<Renderer>().enabled = true;
+	line2.GetComponent<Renderer>().enabled = true;
+	mainLine.GetComponent<Renderer>().enabled = true;
 	testBall.GetComponent<Renderer>().enabled = true;
 	mainLineRenderer.enabled = true;
 	secondLineRenderer.enabled = true;
@@ -191,7 +191,7 @@ public class UserControl : MonoBehaviour {
 	
 	matrixBackup = GUI.matrix;
 	
-	((Renderer) line.GetComponent<Renderer>()).enabled = false;
+	line.GetComponent<Renderer>().enabled = false;
 	}
 	
 	public virtual void  OnGUI (){
@@ -877,7 +877,7 @@ public class UserControl : MonoBehaviour {
 						ballTag = "8Ball";
 						
 					
-					if(targetObject.GetComponent<Collider>().tag ==  ballTag)
+					if(targetObject.tag ==  ballTag)
 					{
 						gamecontrol.playertrueCollision = true;
 						gamecontrol.anyBallTouched = true;
@@ -890,7 +890,7 @@ public class UserControl : MonoBehaviour {
 					else
 						ballTag = "8Ball";
 					
-					if(targetObject.GetComponent<Collider>().tag ==  ballTag)
+					if(targetObject.tag ==  ballTag)
 					{
 						senderreceiver.trueballCollision = true;
 						senderreceiver.anyBallCollision = true;

@@ -252,7 +252,7 @@ public class ball_fixposscript : MonoBehaviour
 				// texture and hole are still needed there.
 				gamec.ReplaceBall(gameObject,transform.rotation,GetComponent<Renderer>().material.mainTexture,collision.collider.transform);
 				shadowPlane.gameObject.active=false;
-				gameObject.gameObject.active = false;
+				gameObject.active = false;
 				// The ball is moved to y = -100 and frozen, kinematic and without gravity, so it
 				// takes no further part in play.
 				int shiftedObjectLoc = -100;

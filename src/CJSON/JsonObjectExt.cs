@@ -67,7 +67,7 @@ namespace CJSON
 
                     // Numeric primitives are all stored as double, so an int 3 is printed as the
                     // JSON number 3.
-                    double number = (double)Convert.ToDouble(o);
+                    double number = Convert.ToDouble(o);
                     jso = new JSONObject { type = JSONObject.Type.NUMBER };
                     jso.n = number;
                 }
