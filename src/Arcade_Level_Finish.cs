@@ -38,7 +38,6 @@ public class Arcade_Level_Finish : GUIItemsManager
 		
 		
 		Debug.Log(LevelManager._LevelManager._stage + "_Level_" + (LevelManager._LevelManager.m_currentLevel + 1).ToString());
-		string m_key = "Level Completed " + (LevelManager._LevelManager.m_currentLevel + 1).ToString();
 		
 		ExternalInterfaceHandler.Instance.ExternalBackGroundAds = eEXTERNAL_BackGround_FullAds.Activate;
 		

@@ -187,8 +187,6 @@ public class LevelManager : MonoBehaviour {
             _getStars = 3;
             PlayerPrefs.SetInt(starsKey, Mathf.Max(3, PlayerPrefs.GetInt(starsKey)));
         }
-        string temp3 = PlayerPrefs.GetString("Selected_Stage_Level");
-        string[] temp4 = temp3.Split('_');
        int tempStage = _stage;
         // Unlocks the following level: "3_Level_1_Lock" after a stage's last level, otherwise
         // "2_Level_4_Lock" after "2_3".
@@ -199,7 +197,7 @@ public class LevelManager : MonoBehaviour {
         }
         else
         {
-            int tempStageLevel = int.Parse(temp4[1]);
+            int tempStageLevel = int.Parse(temp2[1]);
             tempStageLevel += 1;
             PlayerPrefs.SetInt(_stage.ToString() + "_Level_" + (tempStageLevel).ToString() + "_Lock", 1);
         }

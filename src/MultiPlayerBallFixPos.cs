@@ -202,7 +202,6 @@ public class MultiPlayerBallFixPos : MonoBehaviour
         this.GetComponent<Rigidbody>().useGravity = false;
         this.GetComponent<Rigidbody>().isKinematic =true;
         this.transform.position=new Vector3(this.transform.position.x, -2000, this.transform.position.z);
-        var y=-2000;
-        shadowPlane.position=new Vector3(shadowPlane.position.x,y ,shadowPlane.position.z);
+        shadowPlane.position=new Vector3(shadowPlane.position.x,-2000 ,shadowPlane.position.z);
     }
 }

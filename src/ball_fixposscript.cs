@@ -37,15 +37,13 @@ public class ball_fixposscript : MonoBehaviour
 		shadowPlane.position = transform.position;				
 		// The shadow follows the ball in x and z but sits 0.48 below it, so it stays under the
 		// ball on the cloth.
-		float posY = transform.position.y - 0.48f;
-		Vector3 scaleVector = shadowPlane.position;		
-		scaleVector.y = posY;
-		shadowPlane.position = scaleVector;		
+		Vector3 shadowPosition = shadowPlane.position;		
+		shadowPosition.y = transform.position.y - 0.48f;
+		shadowPlane.position = shadowPosition;		
 		
-		float posx = transform.position.x;
-		Vector3 scaleVectorx = shadowPlane.position;		
-		scaleVectorx.x = posx;
-		shadowPlane.position = scaleVectorx;	 
+		shadowPosition = shadowPlane.position;		
+		shadowPosition.x = transform.position.x;
+		shadowPlane.position = shadowPosition;	 
  		
 		// The shadow is shown only while the ball itself is rendered, so a hidden ball leaves no
 		// shadow behind.
@@ -59,10 +57,9 @@ public class ball_fixposscript : MonoBehaviour
 		// keeps balls from hopping off the cloth.
 		if ((transform.position.y > -0.4905274f))
 		{
-			float posYx =  - 0.4905274f ;
-			Vector3 scaleVectorx1 = transform.position;		
-			scaleVectorx1.y = posYx;
-			transform.position = scaleVectorx1;	 
+			Vector3 position = transform.position;		
+			position.y = -0.4905274f;
+			transform.position = position;	 
 		}
 		
 		// At 0.8 or less a moving ball is stopped dead, so slow balls settle instead of creeping;
@@ -255,10 +252,9 @@ public class ball_fixposscript : MonoBehaviour
 				gameObject.active = false;
 				// The ball is moved to y = -100 and frozen, kinematic and without gravity, so it
 				// takes no further part in play.
-				int shiftedObjectLoc = -100;
-				Vector3 scaleVectorx = transform.position;		
-				scaleVectorx.y = shiftedObjectLoc;
-				transform.position = scaleVectorx;	 
+				Vector3 position = transform.position;		
+				position.y = -100;
+				transform.position = position;	 
 				GetComponent<Rigidbody>().velocity =  Vector3.zero;
 				GetComponent<Rigidbody>().constraints = (RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation );
 				GetComponent<Rigidbody>().velocity =  Vector3.zero;

@@ -39,7 +39,6 @@ public class boundrycollision : MonoBehaviour
     }
       public void OnCollisionEnter(Collision other)
       {
-		bool GameEnd=true;
 		// At difficulty 3 and up, the ball the AI aimed at is sent straight to the chosen hole at
 		// the planned speed when the white hits it; the plan is then cleared so this fires once.
 		if( aiScript.holeSelected != null && gamecontrol.aiChance && gameObject.tag != "Wball" && other.collider.tag == "Wball" && !aiScript.reflactionSelected && aiScript.speedToGo != 0  && !GetComponent<Rigidbody>().isKinematic && difficulty >= 3){
@@ -59,7 +58,7 @@ public class boundrycollision : MonoBehaviour
 		}
 		// A moving white hitting anything but the base switches the view from the main camera to
 		// the top camera.
-		if(gameObject.tag == "Wball" && mainCam.enabled == GameEnd && other.collider.gameObject.name != "base"){
+		if(gameObject.tag == "Wball" && mainCam.enabled && other.collider.gameObject.name != "base"){
 			if(GetComponent<Rigidbody>().velocity.magnitude > 0.1f){
 				mainCam.enabled = false;
 				topCam.enabled = true;

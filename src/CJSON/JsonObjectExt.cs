@@ -13,14 +13,12 @@ namespace CJSON
         }
         public static string encode(Object o)
         {
-            JSONObject jso = jsonObjectify(o);
-            return jso.print();
+            return jsonObjectify(o).print();
         }
         public static JSONObject
         decode(string encodedStr)
         {
-            JSONObject jso = new JSONObject(encodedStr);
-            return jso;
+            return new JSONObject(encodedStr);
         }
         /// <summary>
         /// Maps string, ArrayList, Dictionary&lt;string, Object&gt;, bool and numeric primitives to
