@@ -164,8 +164,8 @@ public class ArcadeGameHandler : MonoBehaviour {
         else
         {
             Debug.Log("Tester Foul Ball");
-            GameObject gg= GameObject.Find("ArcadeFoul");
-            if(gg == null)
+            GameObject foulScreen= GameObject.Find("ArcadeFoul");
+            if(foulScreen == null)
             {
                 _screenManager.LoadScreen("ArcadeFoul");
             }

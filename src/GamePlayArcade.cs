@@ -242,7 +242,7 @@ public class GamePlayArcade : MonoBehaviour
             maincamera.GetComponent<Camera>().enabled = false;
         }
         whiteball.GetComponent<Rigidbody>().isKinematic = true;
-        float Minus_limitz1 = -10.980770f, Plus_limitz1 = 5.145918f, Minus_limitx1 = -16.709470f, Plus_limitx1 = -10.580640f;
+        float Minus_limitx1 = -10.980770f, Plus_limitx1 = 5.145918f, Minus_limitz1 = -16.709470f, Plus_limitz1 = -10.580640f;
         if (Input.GetMouseButton(0))
         {
             int oneFinger = 1;
@@ -276,23 +276,21 @@ public class GamePlayArcade : MonoBehaviour
             }
         }
 
-        // The limit names are swapped against the axes they clamp: the z-named values bound x and
-        // the x-named values bound z.
-        if (whiteball.transform.position.x <= Minus_limitz1)
+        if (whiteball.transform.position.x <= Minus_limitx1)
         {
-            whiteball.transform.position = new Vector3(Minus_limitz1, whiteball.transform.position.y, whiteball.transform.position.z);
+            whiteball.transform.position = new Vector3(Minus_limitx1, whiteball.transform.position.y, whiteball.transform.position.z);
         }
-        if (whiteball.transform.position.x >= Plus_limitz1)
+        if (whiteball.transform.position.x >= Plus_limitx1)
         {
-            whiteball.transform.position = new Vector3(Plus_limitz1, whiteball.transform.position.y, whiteball.transform.position.z);
+            whiteball.transform.position = new Vector3(Plus_limitx1, whiteball.transform.position.y, whiteball.transform.position.z);
         }
-        if (whiteball.transform.position.z <= Minus_limitx1)
+        if (whiteball.transform.position.z <= Minus_limitz1)
         {
-            whiteball.transform.position = new Vector3(whiteball.transform.position.x, whiteball.transform.position.y, Minus_limitx1);
+            whiteball.transform.position = new Vector3(whiteball.transform.position.x, whiteball.transform.position.y, Minus_limitz1);
         }
-        if (whiteball.transform.position.z >= Plus_limitx1)
+        if (whiteball.transform.position.z >= Plus_limitz1)
         {
-            whiteball.transform.position = new Vector3(whiteball.transform.position.x, whiteball.transform.position.y, Plus_limitx1);
+            whiteball.transform.position = new Vector3(whiteball.transform.position.x, whiteball.transform.position.y, Plus_limitz1);
         }
     }
 

@@ -55,13 +55,13 @@ public class LevelManager : MonoBehaviour {
         _LevelManager = this;
         // The value is "stage_level", so "2_3" means stage 2, level 3. An unset key gives an empty
         // string, and int.Parse then throws.
-        string temp1 = PlayerPrefs.GetString("Selected_Stage_Level");
-        string[] temp2 = temp1.Split('_');
-        _stage = int.Parse(temp2[0]);
+        string selectedStageLevel = PlayerPrefs.GetString("Selected_Stage_Level");
+        string[] stageAndLevel = selectedStageLevel.Split('_');
+        _stage = int.Parse(stageAndLevel[0]);
         // If no _name matches, m_currentLevel keeps its inspector value.
         for (int i=0;i<_level.Length;i++)
         {
-            if(_level[i]._name == temp1)
+            if(_level[i]._name == selectedStageLevel)
             {
                 m_currentLevel = i;
                 break;
@@ -139,9 +139,9 @@ public class LevelManager : MonoBehaviour {
     /// </summary>
     public void SetNextLevel(int nextLevel)
     {
-        string temp1 = PlayerPrefs.GetString("Selected_Stage_Level");
-        string[] temp2 = temp1.Split('_');
-        int tempStage = int.Parse(temp2[0]);
+        string selectedStageLevel = PlayerPrefs.GetString("Selected_Stage_Level");
+        string[] stageAndLevel = selectedStageLevel.Split('_');
+        int tempStage = int.Parse(stageAndLevel[0]);
         if (_level[m_currentLevel]._isLastLevel)
         {
             tempStage++;
@@ -149,7 +149,7 @@ public class LevelManager : MonoBehaviour {
         }
         else
         {
-            nextLevel = int.Parse(temp2[1]);
+            nextLevel = int.Parse(stageAndLevel[1]);
 
             PlayerPrefs.SetString("Selected_Stage_Level", tempStage.ToString() + "_" + (nextLevel + 1).ToString());
         }
@@ -165,9 +165,9 @@ public class LevelManager : MonoBehaviour {
     /// </summary>
     public void CheckForStar()
     {
-        string temp1 = PlayerPrefs.GetString("Selected_Stage_Level");
-        string[] temp2 = temp1.Split('_');
-        int tempLevel = int.Parse(temp2[1]);
+        string selectedStageLevel = PlayerPrefs.GetString("Selected_Stage_Level");
+        string[] stageAndLevel = selectedStageLevel.Split('_');
+        int tempLevel = int.Parse(stageAndLevel[1]);
         // The key reads like "Stage_2Level_3_stars", and readers must build it the same way. A
         // replay keeps the best result.
         string starsKey = "Stage_" + _stage.ToString() + "Level_" + (tempLevel).ToString() + "_stars";
@@ -197,7 +197,7 @@ public class LevelManager : MonoBehaviour {
         }
         else
         {
-            int tempStageLevel = int.Parse(temp2[1]);
+            int tempStageLevel = int.Parse(stageAndLevel[1]);
             tempStageLevel += 1;
             PlayerPrefs.SetInt(_stage.ToString() + "_Level_" + (tempStageLevel).ToString() + "_Lock", 1);
         }

@@ -29,15 +29,15 @@ public class MainScreen : GUIItemsManager
         _ReturnToMenu.gameObject.SetActive(false);
 
         // Volume is binary: any stored MusicVolume other than exactly 0 plays at full volume.
-        AudioSource mscript = Camera.main.GetComponent<AudioSource>();
+        AudioSource source = Camera.main.GetComponent<AudioSource>();
 
         if (PlayerPrefs.GetFloat("MusicVolume") == 0)
         {
-            mscript.volume = 0.0f;
+            source.volume = 0.0f;
         }
         else
         {
-            mscript.volume = 1;
+            source.volume = 1;
         }
     }
 

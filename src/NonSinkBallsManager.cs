@@ -13,7 +13,7 @@ public class NonSinkBallsManager : MonoBehaviour {
         {
             go.tag = "AIBall";
         }
-        GameObject go2 = Instantiate(_challengeObject,_challengeObject.transform.position,Quaternion.identity)as GameObject;
-        go2.GetComponent<GUIText>().text = _challengeMessage;
+        GameObject challenge = Instantiate(_challengeObject,_challengeObject.transform.position,Quaternion.identity)as GameObject;
+        challenge.GetComponent<GUIText>().text = _challengeMessage;
 	}
 }

@@ -26,29 +26,29 @@ public class SetStars : MonoBehaviour {
     public void SetStarsOnLevel(int stage)
     {
         // Stage is zero-based; keys use stage+1, so stage 0 reads "Stage_1<name>_stars".
-        int i = PlayerPrefs.GetInt("Stage_" + (stage + 1).ToString() + this.gameObject.name + "_stars");
+        int starCount = PlayerPrefs.GetInt("Stage_" + (stage + 1).ToString() + this.gameObject.name + "_stars");
 
         // Expects 0 to 3 stars; a stored value above the array length would index past _stars.
-        for (int j = 0; j < i; j++)
+        for (int j = 0; j < starCount; j++)
         {
             _stars[j].texture = _enableStar;
         }
 
         // Disables the remaining slots so stale textures from an earlier call are overwritten.
-        if (i == 0)
+        if (starCount == 0)
         {
             _stars[0].texture = _disableStar;
             _stars[1].texture = _disableStar;
             _stars[2].texture = _disableStar;
         }
 
-        else if (i == 1)
+        else if (starCount == 1)
         {
             _stars[1].texture = _disableStar;
             _stars[2].texture = _disableStar;
         }
 
-        else if (i == 2 )
+        else if (starCount == 2 )
         {
             _stars[2].texture = _disableStar;
         }

@@ -116,10 +116,10 @@ public class SinglePlayerScreen : GUIItemsManager {
     {
         miAIChar = (miDefaultChar == 1) ? _Charecters.Length : (miDefaultChar - 1);
 
-        int currRoom = miDefaultChar - 1;
+        int currChar = miDefaultChar - 1;
         for (int i = 0; i < _Charecters.Length; i++)
         {
-            if (i == currRoom)
+            if (i == currChar)
             {
                 _Charecters[i].gameObject.SetActive(true);
                 print("Selected Charecter = " + _Charecters[i]);

@@ -227,10 +227,10 @@ public class UserControl : MonoBehaviour {
 				{
 					if (Input.GetMouseButton(0))
 					{
-						Vector2 vector2 = new Vector2(Input.mousePosition.x-centerPoint.x, height-Input.mousePosition.y - centerPoint.y);
+						Vector2 offset = new Vector2(Input.mousePosition.x-centerPoint.x, height-Input.mousePosition.y - centerPoint.y);
 						float angle = 0;
-						angle = Vector2.Angle(vector2,Vector2.right);
-						if (Vector3.Cross(new Vector3(vector2.x,vector2.y,0),Vector3.right).z < 0) angle *= -1;
+						angle = Vector2.Angle(offset,Vector2.right);
+						if (Vector3.Cross(new Vector3(offset.x,offset.y,0),Vector3.right).z < 0) angle *= -1;
 						
 						
 						// When the cue is raised 25 degrees or more, the spin dot may only move
@@ -241,14 +241,14 @@ public class UserControl : MonoBehaviour {
 							// The cue tip's sideways offset grows with the distance from the
 							// centre of the disc. Example: 40 px from the centre gives 40 / 15000
 							// ≈ 0.0027 units.
-							stick.transform.localPosition = new Vector3(Mathf.Cos(Mathf.Deg2Rad * angle), Mathf.Sin(Mathf.Deg2Rad * angle), 0).normalized * (vector2.magnitude/15000);
+							stick.transform.localPosition = new Vector3(Mathf.Cos(Mathf.Deg2Rad * angle), Mathf.Sin(Mathf.Deg2Rad * angle), 0).normalized * (offset.magnitude/15000);
 						}
 						else
 						{
 							if (height-Input.mousePosition.y < centerPoint.y-redTwidth*0.5f)
 							{
 								redPoint = new Vector2(Input.mousePosition.x-redTwidth*0.5f, height - Input.mousePosition.y - redTwidth*0.5f);
-								stick.transform.localPosition =  new Vector3(Mathf.Cos(Mathf.Deg2Rad * angle), Mathf.Sin(Mathf.Deg2Rad * angle), 0).normalized * (vector2.magnitude/15000);
+								stick.transform.localPosition =  new Vector3(Mathf.Cos(Mathf.Deg2Rad * angle), Mathf.Sin(Mathf.Deg2Rad * angle), 0).normalized * (offset.magnitude/15000);
 							}
 						}
 					}
@@ -424,14 +424,14 @@ public class UserControl : MonoBehaviour {
 					if(hit.collider == null || hit.collider.tag !="SidePlane"){
 					
 						Vector3 direction =  -(hit.point - storedhitPosition);
-						float directionSvalue = direction.magnitude;
+						float dragLength = direction.magnitude;
 						
 						// In top view the drag only counts when it runs roughly along the cue
 						// (under 60 degrees) or against it (over 120 degrees). Pushing forward
 						// clamps to zero.
 						if(Vector3.Angle(direction ,  stick.transform.forward) < 60)
 						{
-							stickShiftdistance = 0.03f * directionSvalue;
+							stickShiftdistance = 0.03f * dragLength;
 							
 							stickShiftdistance = Mathf.Clamp(stickShiftdistance , 0 , 0.15f);
 							stick.transform.localPosition = new Vector3 (stick.transform.localPosition.x,stick.transform.localPosition.y , -stickShiftdistance);
@@ -439,7 +439,7 @@ public class UserControl : MonoBehaviour {
 						}
 						else if(Vector3.Angle(direction ,  stick.transform.forward) > 120)
 						{
-							stickShiftdistance = -0.03f * directionSvalue;
+							stickShiftdistance = -0.03f * dragLength;
 							
 							stickShiftdistance = Mathf.Clamp(stickShiftdistance , 0 , 0.15f);
 							stick.transform.localPosition = new Vector3 (stick.transform.localPosition.x,stick.transform.localPosition.y , -stickShiftdistance);
@@ -917,18 +917,18 @@ public class UserControl : MonoBehaviour {
 		{
 			stickParent.transform.position = whiteBall.transform.position - 0.6f*stickParent.transform.forward;
 			
-			float target_count = 0;
+			float target_pitch = 0;
 			
 			if(Physics.Raycast(whiteBall.transform.position , -hiddenPoint.transform.forward ,out stickHit ,  25, ignoreLayer))
 			{
 				if(stickHit.collider.tag == "board" || stickHit.collider.tag == "Hole" )
-					target_count = Mathf.Rad2Deg*Mathf.Atan(0.25f/(stickHit.point - whiteBall.transform.position).magnitude);
+					target_pitch = Mathf.Rad2Deg*Mathf.Atan(0.25f/(stickHit.point - whiteBall.transform.position).magnitude);
 				else if(stickHit.collider.tag == "ball" || stickHit.collider.tag == "AIBall" || stickHit.collider.tag == "8Ball")
-					target_count = Mathf.Rad2Deg*Mathf.Atan(0.6f/(stickHit.transform.position - whiteBall.transform.position).magnitude);
+					target_pitch = Mathf.Rad2Deg*Mathf.Atan(0.6f/(stickHit.transform.position - whiteBall.transform.position).magnitude);
 				
-				// LerpAngle clamps t to 1, so this gives target_count directly, taking the
+				// LerpAngle clamps t to 1, so this gives target_pitch directly, taking the
 				// shortest way around 360.
-				float target_angle = Mathf.LerpAngle(stickParent.transform.eulerAngles.x , target_count , 2);
+				float target_angle = Mathf.LerpAngle(stickParent.transform.eulerAngles.x , target_pitch , 2);
 				stickParent.transform.eulerAngles = new Vector3 (target_angle  , stickParent.transform.eulerAngles.y , stickParent.transform.eulerAngles.z);
 		
 			}

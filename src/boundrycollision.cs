@@ -24,15 +24,15 @@ public class boundrycollision : MonoBehaviour
 		// At difficulty 2 and up, when the white leaves a cushion on an AI bank shot, it is sent
 		// toward a point 0.4 behind the chosen ball on the line from its hole.
 		if(gamecontrol.aiChance && aiScript.reflactionSelected && other.collider.tag == "board" && gameObject.tag == "Wball" && difficulty >= 2){
-			Vector3 direction1;
-			direction1 = new Vector3(0,0,0);
+			Vector3 direction;
+			direction = new Vector3(0,0,0);
 			GameObject reflectingBall =  GameObject.Find("/otherballs/" + aiScript.selectedObject);
 			if(reflectingBall.active){
-				direction1 = (aiScript.holeSelected.position - reflectingBall.transform.position).normalized;
+				direction = (aiScript.holeSelected.position - reflectingBall.transform.position).normalized;
 			}
-		 	Vector3 ppoint = reflectingBall.transform.position + (- direction1 * (0.4f));
-		 	direction1 = (ppoint  - transform.position).normalized;
-		 	GetComponent<Rigidbody>().velocity = direction1 * aiScript.speedToGo;
+		 	Vector3 aimPoint = reflectingBall.transform.position + (- direction * (0.4f));
+		 	direction = (aimPoint  - transform.position).normalized;
+		 	GetComponent<Rigidbody>().velocity = direction * aiScript.speedToGo;
 			aiScript.reflactionSelected = false;
 		}
 		
@@ -43,8 +43,8 @@ public class boundrycollision : MonoBehaviour
 		// the planned speed when the white hits it; the plan is then cleared so this fires once.
 		if( aiScript.holeSelected != null && gamecontrol.aiChance && gameObject.tag != "Wball" && other.collider.tag == "Wball" && !aiScript.reflactionSelected && aiScript.speedToGo != 0  && !GetComponent<Rigidbody>().isKinematic && difficulty >= 3){
 			if(gameObject.name == aiScript.selectedObject){
-				Vector3 direction1 = (aiScript.holeSelected.position - transform.position).normalized;
-				GetComponent<Rigidbody>().velocity = direction1 * aiScript.speedToGo;
+				Vector3 direction = (aiScript.holeSelected.position - transform.position).normalized;
+				GetComponent<Rigidbody>().velocity = direction * aiScript.speedToGo;
 				aiScript.speedToGo = 0;
 				aiScript.holeSelected = null;
 			} else{
