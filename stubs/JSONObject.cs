@@ -1,4 +1,4 @@
-// Stand-in for the JSONObject library used by CJSON/JsonObjectExt.cs: a small working replacement
+// Stand-in for the JSONObject library used by src/CJSON/JsonObjectExt.cs: a small working replacement
 // written for this project, parsing with System.Text.Json.
 using System;
 using System.Collections.Generic;
