@@ -13,7 +13,7 @@ public class NonSinkBallsManager : MonoBehaviour {
         {
             go.tag = "AIBall";
         }
-        GameObject challenge = Instantiate(_challengeObject,_challengeObject.transform.position,Quaternion.identity)as GameObject;
-        challenge.GetComponent<GUIText>().text = _challengeMessage;
+        GameObject message = Instantiate(_challengeObject,_challengeObject.transform.position,Quaternion.identity)as GameObject;
+        message.GetComponent<GUIText>().text = _challengeMessage;
 	}
 }

@@ -11,8 +11,8 @@ public class TipsBannerManager : MonoBehaviour {
     }
     public void CreateBanner(string m_messageToSet)
     {
-        GameObject banner = Instantiate(_challengeObject, _challengeObject.transform.position, Quaternion.identity) as GameObject;
-        banner.GetComponent<GUIText>().text = m_messageToSet;
+        GameObject message = Instantiate(_challengeObject, _challengeObject.transform.position, Quaternion.identity) as GameObject;
+        message.GetComponent<GUIText>().text = m_messageToSet;
     }
 	
 }
